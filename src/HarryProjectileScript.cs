@@ -25,7 +25,7 @@ public class HarryProjectileScript : MonoBehaviour
     public bool ron;
 
     [Header("Visuals")]
-    public Billboard billboard;
+    public RealBillboard billboard;
     public SpriteRenderer spriteRenderer;
     public Sprite[] projectileSprite;
 

@@ -633,7 +633,7 @@ public class ItemManager : MonoBehaviour
 
 				if (raycast && hit.collider.tag == "SwingingDoor")
 				{
-					hit.collider.GetComponent<SwingingDoorScript>().LockDoor(15f);
+					hit.collider.GetComponent<Door>().LockDoor(15f);
 
 					ResetItem();
 				}

@@ -56,12 +56,12 @@ public class MenuStatisticsManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows hours, minutes and seconds, for example 3725 seconds gives "01:02:05"; whole days are
-	/// dropped, so 90000 seconds shows "01:00:00".
+	/// Shows hours, minutes and seconds, for example 3725 seconds gives "01:02:05"; hours run past
+	/// a day, so 90000 seconds shows "25:00:00".
 	/// </summary>
 	public static string FormatTime(float seconds)
 	{
 		System.TimeSpan time = System.TimeSpan.FromSeconds(seconds);
-		return string.Format("{0:D2}:{1:D2}:{2:D2}", time.Hours, time.Minutes, time.Seconds);
+		return string.Format("{0:D2}:{1:D2}:{2:D2}", (int)time.TotalHours, time.Minutes, time.Seconds);
 	}
 }

@@ -24,7 +24,7 @@ public class NewHarryProjectileScript : MonoBehaviour
     public float lifetime = 10;
 
     [Header("Visuals")]
-    public Billboard billboard;
+    public RealBillboard billboard;
     public SpriteRenderer spriteRenderer;
     public Sprite[] projectileSprite;
 

@@ -65,14 +65,14 @@ public static class Options {
         if (!initialized)
             Init();
 
-        return GetValue(optionsKey, key, default(T), true, false, "", CipherMode.CBC, PaddingMode.PKCS7);
+        return GetValue(optionsKey, GetCatOfKey(key) + "." + key, default(T), true, false, "", CipherMode.CBC, PaddingMode.PKCS7);
     }
 
     public static void SetOption(string key, object value) {
         if (!initialized)
             Init();
 
-        SetValue(optionsKey, key, value, false, "", CipherMode.CBC, PaddingMode.PKCS7);
+        SetValue(optionsKey, GetCatOfKey(key) + "." + key, value, false, "", CipherMode.CBC, PaddingMode.PKCS7);
         Flush("");
     }
     

@@ -137,17 +137,17 @@ namespace NorroVik.Extensions
 		#endregion
 
 		#region Actions
-		public static void ClearAllEvents(this Action act)
+		public static void ClearAllEvents(ref Action act)
 		{
 			foreach (Delegate d in act.GetInvocationList())
 			{
-				// Removing from a local copy of the delegate; the caller's field or event keeps
-				// its handlers.
+				// Delegates are immutable, so the caller's variable is passed by ref and each
+				// handler is removed from it.
 				act -= (Action)d;
 			}
 		}
 
-		public static void ClearAllEvents<T>(this Action<T> act)
+		public static void ClearAllEvents<T>(ref Action<T> act)
 		{
 			foreach (Delegate d in act.GetInvocationList())
 			{

@@ -64,8 +64,7 @@ namespace NorroVik.Options
 
 			JObject temp = json;
 			// Dotted keys walk nested objects, so "audio.volume" addresses volume inside audio. A
-			// missing middle segment is skipped, and the value then lands at the deepest level
-			// that exists.
+			// missing middle segment is created as an empty object, where GetValue will look.
 			string[] arr = key.Split('.');
 			for (int i = 0; i < arr.Length - 1; i++)
 			{
@@ -74,6 +73,7 @@ namespace NorroVik.Options
 					// The cast throws if a middle segment holds a value rather than an object.
 					temp = (JObject)temp[arr[i]];
 				}
+				else temp = (JObject)(temp[arr[i]] = new JObject());
 			}
 
 			temp[arr.Last()] = JToken.FromObject(value);

@@ -22,7 +22,7 @@ namespace NorroVik.Saves
 		{
 			get
 			{
-				return string.Format("{0}\\{1}{2}", folder, fileName, loadedFile);
+				return Path.Combine(folder, fileName + loadedFile);
 			}
 		}
 
@@ -89,8 +89,8 @@ namespace NorroVik.Saves
 
 		public static void Save()
 		{
-			// Flush throws if nothing was set on this table since start, because the unsaved entry
-			// will not exist.
+			// Writes every field of file into the slot table, then flushes it to disk.
+			foreach (var kv in file.ToDictionary(true)) ValtetoPrefs.SetValue(saveTable, kv.Key, kv.Value, true, passkey);
 			ValtetoPrefs.Flush(saveTable);
 		}
 	}

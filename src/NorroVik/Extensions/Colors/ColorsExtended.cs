@@ -1,5 +1,6 @@
 namespace NorroVik.Extensions.Colors {
     using System;
+    using System.Linq;
     using UnityEngine;
     using UnityEngine.UI;
 
@@ -89,10 +90,9 @@ namespace NorroVik.Extensions.Colors {
         }
 
         /// <summary>
-        /// The receiver is only overwritten locally, so it has no effect on the result: only the
-        /// params colours are mixed.
+        /// Mixes the receiver with the params colours (a plain average, as MixColors).
         /// </summary>
-        public static UnityEngine.Color Mix(this UnityEngine.Color color, params UnityEngine.Color[] colors) => color = MixColors(colors);
+        public static UnityEngine.Color Mix(this UnityEngine.Color color, params UnityEngine.Color[] colors) => MixColors(new[] { color }.Concat(colors).ToArray());
 
         /// <summary>
         /// Image.color returns a copy, so a full new colour has to be assigned.

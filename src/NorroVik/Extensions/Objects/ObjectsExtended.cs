@@ -73,7 +73,7 @@ namespace NorroVik.Extensions.Objects {
 		/// <param name="x"></param>
 		/// <param name="y"></param>
 		/// <param name="z"></param>
-		public static void Multiply(this Vector3 vector, float? x = null, float? y = null, float? z = null) {
+		public static void Multiply(ref this Vector3 vector, float? x = null, float? y = null, float? z = null) {
 			vector = new Vector3(x != null ? vector.x * (float) x : vector.x,
 								 y != null ? vector.y * (float) y : vector.y,
 								 z != null ? vector.z * (float) z : vector.z);
@@ -85,7 +85,7 @@ namespace NorroVik.Extensions.Objects {
 		/// <param name="x"></param>
 		/// <param name="y"></param>
 		/// <param name="z"></param>
-		public static void Divide(this Vector3 vector, float? x = null, float? y = null, float? z = null) {
+		public static void Divide(ref this Vector3 vector, float? x = null, float? y = null, float? z = null) {
 			vector = new Vector3(x != null ? vector.x / (float) x : vector.x,
 								 y != null ? vector.y / (float) y : vector.y,
 								 z != null ? vector.z / (float) z : vector.z);
@@ -93,12 +93,12 @@ namespace NorroVik.Extensions.Objects {
 
 		#region Transform
 		/// <summary>
-		/// Values flow from dest into source: the first argument is overwritten.
+		/// Values flow from source into dest: the second argument is overwritten.
 		/// </summary>
 		public static void CopyTransform(Transform source, Transform dest) {
-			source.position = dest.position;
-			source.rotation = dest.rotation;
-			source.localScale = dest.localScale;
+			dest.position = source.position;
+			dest.rotation = source.rotation;
+			dest.localScale = source.localScale;
 		}
 
 		/// <summary>
@@ -107,11 +107,11 @@ namespace NorroVik.Extensions.Objects {
 		/// <param name="source"></param>
 		/// <param name="dest"></param>
 		public static void MirrorTransform(Transform source, Transform dest) {
-			// The first argument receives the negated position, Euler angles and scale of the
-			// second.
-			source.position = -dest.position;
-			source.eulerAngles = -dest.eulerAngles;
-			source.localScale = -dest.localScale;
+			// The second argument receives the negated position, Euler angles and scale of the
+			// first.
+			dest.position = -source.position;
+			dest.eulerAngles = -source.eulerAngles;
+			dest.localScale = -source.localScale;
 		}
 		#endregion
 

@@ -195,10 +195,9 @@ namespace NorroVik.Extensions.Random
         /// /// randomizes a vector3
         /// </summary>
         /// <param name="vector3"></param>
-        public static void RandomVector3(this Vector3 vector3, Vector3Range range)
+        public static void RandomVector3(ref this Vector3 vector3, Vector3Range range)
         {
-            // The vector is passed by value, so this assignment does not reach the caller's
-            // variable.
+            // The vector is passed by reference, so this assignment reaches the caller's variable.
             vector3 = NorroVik.Extensions.Random.Random.Vector3(range);
         }
 
@@ -216,7 +215,7 @@ namespace NorroVik.Extensions.Random
         /// /// randomizes a vector2
         /// </summary>
         /// <param name="vector2"></param>
-        public static void RandomVector2(this Vector2 vector2, Vector2Range range)
+        public static void RandomVector2(ref this Vector2 vector2, Vector2Range range)
         {
             vector2 = NorroVik.Extensions.Random.Random.Vector2(range);
         }
@@ -234,7 +233,7 @@ namespace NorroVik.Extensions.Random
         /// randomizes a vector4
         /// </summary>
         /// <param name="vector4"></param>
-        public static void RandomVector4(this Vector4 vector4, Vector4Range range)
+        public static void RandomVector4(ref this Vector4 vector4, Vector4Range range)
         {
             vector4 = NorroVik.Extensions.Random.Random.Vector4(range);
         }

@@ -125,8 +125,8 @@ namespace NorroVik.Extensions.Reflection
         public static System.Type GetBaseClass<T>(T type)
         {
             var info = GetClassInfo(type);
-            // Returns the first type in the assembly that declares T; info is not used.
-            return (System.Reflection.Assembly.GetAssembly(typeof(T))).GetTypes()[0];
+            // The direct base class of the runtime type.
+            return info.BaseType;
         }
 
         public static FieldInfo[] GetFields<T>(T type)

@@ -41,12 +41,11 @@ namespace NorroVik.Extensions.String
 
             for (int i = 0; i < array.Length; i++)
             {
-                // Every word gets a trailing space, including the last, so "ab cd" gives "Ab Cd "
-                // with one extra space at the end.
-                array[i] = array[i].CapitalizeFirst() + " ";
+                // Words are joined back with single spaces, so "ab cd" gives "Ab Cd".
+                array[i] = array[i].CapitalizeFirst();
             }
 
-            return string.Join("", array);
+            return string.Join(" ", array);
         }
         public static string CapitalizeAll(this string input)
         {
@@ -79,11 +78,11 @@ namespace NorroVik.Extensions.String
             {
                 foreach (var dot in dots)
                 {
-                    // Only a part with no leading space matches a key here, which in practice is
-                    // the first word; later parts still carry their space.
-                    if (toCorrect.ContainsKey(parts[i]))
+                    // With correctIs, a word of the table (any case, its leading space kept) is
+                    // replaced, so "im" and "Im" become "I'm".
+                    if (correctIs && toCorrect.ContainsKey(parts[i].Trim().ToLower()))
                     {
-                        parts[i] = toCorrect[parts[i]];
+                        parts[i] = parts[i].Replace(parts[i].Trim(), toCorrect[parts[i].Trim().ToLower()]);
                     }
 
                     // The last part is never padded, since there is no following part to
@@ -100,11 +99,12 @@ namespace NorroVik.Extensions.String
         }
         public static string SecondsToTime(float time)
         {
+            time = (float)System.Math.Round(time);
             float minute = Mathf.Floor(time / 60);
-            // Seconds are rounded, not floored, so 119.6 gives "1:120" and 59.6 gives "60".
+            // The total is rounded first and seconds are padded after minutes, so 119.6 gives "2:00" and 65 gives "1:05".
             float second = time % 60;
 
-            return (minute == 0 ? "" : (minute + ":")) + System.Math.Round(second);
+            return (minute == 0 ? "" : (minute + ":")) + second.ToString(minute == 0 ? "0" : "00");
         }
         public static bool ContainsUnsensitive(this string str, string value)
         {

@@ -46,7 +46,7 @@ namespace NorroVik.Extensions.WinAPI
             /// <summary>
             /// Retry button was selected.
             /// </summary>
-            Retry = 10,
+            Retry = 4,
 
             /// <summary>
             /// Yes button was selected.
@@ -178,7 +178,7 @@ namespace NorroVik.Extensions.WinAPI
         /// The ANSI entry point, so text outside the system code page may not display correctly.
         /// </summary>
         [DllImport("user32.dll")]
-        static extern int MessageBoxA(IntPtr hWnd, String lpText, String lpCaption, uint uType);
+        static extern int MessageBoxA(IntPtr hWnd, string lpText, string lpCaption, uint uType);
 
         [DllImport("user32.dll", SetLastError = false)]
         public static extern IntPtr GetDesktopWindow();
@@ -209,7 +209,7 @@ namespace NorroVik.Extensions.WinAPI
         /// <param name="button"><see cref="NorroVik.Extensions.WinAPI.User32.MessageBoxDefaultButton"/></param>
         /// <param name="modal"><see cref="NorroVik.Extensions.WinAPI.User32.MessageBoxModal"/></param>
         /// <returns>Used in checking.</returns>
-        public static MessageBoxResult MessageBox(String text, String caption = "\0", MessageBoxButtons buttons = MessageBoxButtons.Ok,
+        public static MessageBoxResult MessageBox(string text, string caption = "\0", MessageBoxButtons buttons = MessageBoxButtons.Ok,
             MessageBoxIcon icon = MessageBoxIcon.Information, MessageBoxDefaultButton button = MessageBoxDefaultButton.Button1,
             MessageBoxModal modal = MessageBoxModal.Application)
         {
