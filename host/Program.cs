@@ -22,15 +22,19 @@ public static class Program
         }) { IsBackground = true };
         reader.Start();
 
-        // A Windows Forms box blocks the frame loop; this timer ticks inside its modal loop and presses the
-        // button that a typed `click` names.
-        var boxTimer = new System.Windows.Forms.Timer { Interval = 50 };
-        boxTimer.Tick += (s, e) =>
+        // A Windows Forms box (it needs a display) blocks the frame loop; this timer ticks inside its modal loop
+        // and presses the button that a typed `click` names.
+        bool display = Environment.GetEnvironmentVariable("DISPLAY") != null;
+        if (display)
         {
-            if (System.Windows.Forms.Application.OpenForms.Count > 0 && lines.TryPeek(out string next)
-                && Commands.ClickBoxButton(next)) lines.TryDequeue(out _);
-        };
-        boxTimer.Start();
+            var boxTimer = new System.Windows.Forms.Timer { Interval = 50 };
+            boxTimer.Tick += (s, e) =>
+            {
+                if (System.Windows.Forms.Application.OpenForms.Count > 0 && lines.TryPeek(out string next)
+                    && Commands.ClickBoxButton(next)) lines.TryDequeue(out _);
+            };
+            boxTimer.Start();
+        }
 
         var commands = new Commands();
         var clock = Stopwatch.StartNew();
@@ -43,7 +47,7 @@ public static class Program
             frame++;
             int ahead = (int)(frame * 1000 / 60 - clock.ElapsedMilliseconds);
             if (ahead > 0) Thread.Sleep(ahead);
-            System.Windows.Forms.Application.DoEvents();
+            if (display) System.Windows.Forms.Application.DoEvents();
         }
         return 0;
     }

@@ -72,6 +72,8 @@ public class GameControllerScript : MonoBehaviour
 
     [Header("HUD")]
     public GameObject pauseMenu;
+    // The pause menu's way into the mod menu, there once the mod menu is bought (PlayerData.hasModMenu).
+    public GameObject modMenuButton;
     public TMP_Text notebookCount;
     public Transform boots;
     public Image heldLunch;
@@ -114,6 +116,7 @@ public class GameControllerScript : MonoBehaviour
         mrBeastTask = data.beastObjectask;
         AmberTask = data.AmberObjectask;
         CheckAllTasks();
+        modMenuButton.SetActive(data.hasModMenu);
         player.hardcore = data.hardcoreMode;
         UpdateNotebookCount();
         LockMouse();
@@ -263,9 +266,9 @@ public class GameControllerScript : MonoBehaviour
     }
 
     // Endless runs end on the score screen; others start a new attempt.
+    // player.gameOver stays set until the scene changes, or a player at 0 health would be caught again.
     void EndRun()
     {
-        player.gameOver = false;
         currentSave.Save();
         if (mode == "endless" || mode == "legacyEndless")
         {

@@ -100,7 +100,8 @@ public class PlayerScript : MonoBehaviour
             }
             ResetGuilt("running", 0.1f);
         }
-        else if (stamina < maxStamina)
+        // Stamina comes back only while standing still, so an empty bar cannot flicker into running.
+        else if (stamina < maxStamina && input.magnitude == 0f)
         {
             stamina = Mathf.Min(maxStamina, stamina + staminaRate * Time.deltaTime);
         }

@@ -98,7 +98,7 @@ public static partial class Scenes
             Button("Color Back", p.transform, () => p.SetActive(false), "Back", 1100, 300);
         }), false);
         stats = Wired("Stats Panel", c, StatsPanel, false);
-        credits = Wired("Credits", c, p => CreditsPanel(p, music), false);
+        credits = Wired("Credits Panel", c, p => CreditsPanel(p, music), false);
         gameJolt = Wired("GameJolt Panel", c, p => Add<GameJoltMenu>(p, g =>
         {
             g.NameTxt = Text("GameJolt Name", p.transform, "Sample Text", 960, 800);

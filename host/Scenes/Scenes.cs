@@ -17,6 +17,7 @@ public static partial class Scenes
         SceneManager.Register("Secret", Secret);
         SceneManager.Register("Results", Results);
         SceneManager.Register("School", School);
+        VersionServer.Register();
     }
 
     /// <summary>A plain object under a parent (or at the root), active, at a local position.</summary>

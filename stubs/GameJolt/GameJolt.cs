@@ -1,7 +1,7 @@
 // Stand-in for the GameJolt Unity API (GameJolt.API, .Objects, .Core; third-party, not available here). No network:
 // a user signs in only if the file gamejolt-users.txt in Application.persistentDataPath has a line "name token" with
 // that pair (an empty or wrong token fails). Answers arrive on the next frame, as from a server, and are printed as
-// "[gamejolt] ...". With rememberMe the user is kept in gamejolt-session.txt and signed in again at the next start.
+// "[gamejolt] ...".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,13 +41,7 @@ namespace GameJolt.API
 
         internal static string DataFile(string name) => Path.Combine(Application.persistentDataPath, name);
 
-        private void Awake()
-        {
-            DontDestroyOnLoad(gameObject);
-            string session = DataFile("gamejolt-session.txt");
-            string[] saved = File.Exists(session) ? File.ReadAllText(session).Split(new[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries) : new string[0];
-            if (saved.Length == 2) new User(saved[0], saved[1]).SignIn(null, null, false, this);
-        }
+        private void Awake() => DontDestroyOnLoad(gameObject);
 
         private void Update()
         {
@@ -82,10 +76,9 @@ namespace GameJolt.API.Objects
                 .Any(w => w.Length >= 2 && string.Equals(w[0], name, StringComparison.OrdinalIgnoreCase) && w[1] == token);
         }
 
-        public void SignIn(Action<bool> signedInCallback = null, Action<bool> userFetchedCallback = null, bool rememberMe = false) =>
-            SignIn(signedInCallback, userFetchedCallback, rememberMe, GameJoltAPI.Instance);
-
-        internal void SignIn(Action<bool> signedInCallback, Action<bool> userFetchedCallback, bool rememberMe, GameJoltAPI api) =>
+        public void SignIn(Action<bool> signedInCallback = null, Action<bool> userFetchedCallback = null, bool rememberMe = false)
+        {
+            var api = GameJoltAPI.Instance;
             api.pending.Add(() =>
             {
                 bool ok = !api.HasSignedInUser && Known(Name, Token);
@@ -93,16 +86,12 @@ namespace GameJolt.API.Objects
                 {
                     IsAuthenticated = true;
                     api.CurrentUser = this;
-                    if (rememberMe)
-                    {
-                        Directory.CreateDirectory(Application.persistentDataPath);
-                        File.WriteAllText(GameJoltAPI.DataFile("gamejolt-session.txt"), Name + " " + Token);
-                    }
                 }
                 Console.WriteLine(ok ? "[gamejolt] signed in as " + Name : "[gamejolt] sign-in failed for '" + Name + "'");
                 signedInCallback?.Invoke(ok);
                 userFetchedCallback?.Invoke(ok);
             });
+        }
 
         public void SignOut()
         {
@@ -110,7 +99,6 @@ namespace GameJolt.API.Objects
             if (api.CurrentUser != this) return;
             api.CurrentUser = null;
             IsAuthenticated = false;
-            File.Delete(GameJoltAPI.DataFile("gamejolt-session.txt"));
             Console.WriteLine("[gamejolt] signed out " + Name);
         }
 

@@ -89,9 +89,11 @@ namespace NorroVik.Saves
 
 		public static void Save()
 		{
-			// Writes every field of file into the slot table, then flushes it to disk.
-			foreach (var kv in file.ToDictionary(true)) ValtetoPrefs.SetValue(saveTable, kv.Key, kv.Value, true, passkey);
-			ValtetoPrefs.Flush(saveTable);
+			// Writes every field of file into the slot table, then flushes it to disk; with no
+			// fields the slot stays as SetupFile wrote it.
+			var values = file.ToDictionary(true);
+			foreach (var kv in values) ValtetoPrefs.SetValue(saveTable, kv.Key, kv.Value, true, passkey);
+			if (values.Count > 0) ValtetoPrefs.Flush(saveTable);
 		}
 	}
 }
