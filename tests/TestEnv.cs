@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
+using NorroVik.Options;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +19,10 @@ public abstract class TestEnv : IDisposable
         Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("PROGRAM_DATA", DataDir);
         Engine.Reset();
+        // each test starts as a new program: ValtetoPrefs' tables pending from another test are forgotten
+        foreach (var field in new[] { "cachedJson", "unsaved" })
+            ((IDictionary)typeof(ValtetoPrefs).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        ValtetoPrefs.path = DataDir;
     }
 
     public void Dispose()
