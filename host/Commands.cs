@@ -66,7 +66,7 @@ public class Commands
                 case "drag": Last(rest, out string slider, out string value); var s = Named(slider).GetComponent<Slider>(); Engine.Call(() => s.value = Number(value)); break;
                 case "pick": Last(rest, out string drop, out string entry); Pick(Named(drop), entry); break;
                 case "type": Engine.InputString(rest); break;
-                case "mouse": var d = rest.Split(' '); Engine.MouseDelta = new Vector2(Number(d[0]), Number(d[1])); break;
+                case "mouse": var d = rest.Split(' '); Engine.MouseDelta = new Vector2(Number(d[0]), Number(d[1])); Engine.MousePosition += (Vector3)Engine.MouseDelta; break;
                 case "wheel": Engine.Scroll(Number(rest)); break;
                 case "turn": Turn(Named(rest)); break;
                 case "wait": waitFrames = Math.Max(1, (int)Math.Round(Number(rest) * 60)); break;
@@ -107,6 +107,10 @@ public class Commands
         {
             case "enter": return KeyCode.Return;
             case "esc": return KeyCode.Escape;
+            case "up": return KeyCode.UpArrow;
+            case "down": return KeyCode.DownArrow;
+            case "left": return KeyCode.LeftArrow;
+            case "right": return KeyCode.RightArrow;
             case "shift": return KeyCode.LeftShift;
             case "ctrl": return KeyCode.LeftControl;
             case "lmb": return KeyCode.Mouse0;

@@ -108,7 +108,7 @@ public class DaveDialogueManager : MonoBehaviour
         else
         {
            // Closing in the shop resets the portrait and, when leaving, fades out and clears
-           // inShop.
+           // inShop and the leaving flag, so the next visit can leave too.
            if(inDaveShop)
                 {
                 imageToChange.sprite = sprites[0];
@@ -117,6 +117,7 @@ public class DaveDialogueManager : MonoBehaviour
                    {
                      ds.FadeIn(1f);
                      ds.gc.inShop = false;
+                     ds.isLeaving = false;
                    }
                 }
 

@@ -371,8 +371,8 @@ public class DeltaruneBattleController : MonoBehaviour
                         menuHeart.gameObject.SetActive(false);
 
                         // The dialogue key is the item's position in itemDatabase as a string, so
-                        // it only finds text when usedItem is that same instance.
-                        SetDialogue(Dialogue.GetDialogue(("Items"), itemDatabase.IndexOf(usedItem).ToString()), true, typewriter);
+                        // the entry is found by name (the inventory holds copies).
+                        SetDialogue(Dialogue.GetDialogue(("Items"), itemDatabase.FindIndex(item => item.name == usedItem.name).ToString()), true, typewriter);
 
                         EnableTypewritter(typewriter);
 

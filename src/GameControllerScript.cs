@@ -57,6 +57,7 @@ public class GameControllerScript : MonoBehaviour
     public FirstPrizeScript firstPrizeScript;
     public PlaytimeScript playtimeScript;
     public SuperFuckingScript marioScript;
+    public SuperFuckingHint hint;
     public ChaserHarryScript chaserHarry;
     public TaskManagingScript taskScript;
     public InventoryScript inventory;
@@ -105,7 +106,8 @@ public class GameControllerScript : MonoBehaviour
 
     void Start()
     {
-        discordManager = FindObjectOfType<DiscordRPCManager>();
+        // The presence shows a run only in School (the Secret scene's controller has none to show).
+        if (SceneManager.GetActiveScene().name == "School") discordManager = FindObjectOfType<DiscordRPCManager>();
         PlayerData data = currentSave.Data;
         taxTask = data.taxManObjectask;
         sniperTask = data.tryhardSniperObjectask;
@@ -124,6 +126,14 @@ public class GameControllerScript : MonoBehaviour
 
     void Update()
     {
+        // Harry beaten the lmao way: the game stops and the secret hint plays (on unscaled time), then the run is left.
+        if (gameOverSim && !hint.lmao) { Time.timeScale = 0f; hint.StartCoroutine(hint.FuckassCutscene()); }
+        // Tab opens the inventory screen (hotbar and backpack) with a free cursor, and closes it.
+        if (Input.GetKeyDown(KeyCode.Tab) && !gamePaused && !learningActive && !inShop)
+        {
+            inventory.gameObject.SetActive(!inventory.gameObject.activeSelf);
+            if (inventory.gameObject.activeSelf) { inventory.DrawInventory(); UnlockMouse(); } else LockMouse();
+        }
         if (Input.GetButtonDown("Pause") && !learningActive && !player.inObjectasks && !inShop)
         {
             if (gamePaused)
@@ -162,6 +172,13 @@ public class GameControllerScript : MonoBehaviour
             {
                 fade = false;
                 fadeTimer = 0f;
+                // Behind the black the shop opens (Dave greets) or closes, then the screen fades back.
+                if (fadeIn && daveShopScript != null && daveShopScript.gameObject.activeSelf != inShop)
+                {
+                    daveShopScript.gameObject.SetActive(inShop);
+                    if (inShop) daveShopScript.SetDialogue("Dave", "heya"); else LockMouse();
+                    daveShopScript.FadeOut(fadeTime);
+                }
             }
         }
     }
@@ -318,6 +335,8 @@ public class GameControllerScript : MonoBehaviour
         harryStart = player.transform.position;
         harryChaseSpeed = chaserHarry.chaseSpeed;
         chaserHarry.gameObject.SetActive(true);
+        // His Start (which clears bossActive) runs before his first frame, so the fight begins after it.
+        yield return null;
         chaserHarry.health = chaserHarry.maxHealth;
         chaserHarry.healthBar.showItself = true;
         chaserHarry.bossActive = true;
@@ -336,6 +355,8 @@ public class GameControllerScript : MonoBehaviour
             return;
         }
         UnpauseGame();
+        // The fight from its start: the pipes that are out go at once (the base pipe stays).
+        foreach (PipeScript pipe in FindObjectsOfType<PipeScript>()) if (!pipe.isBasePipe) pipe.Kill();
         player.gameOver = false;
         player.transform.position = harryStart;
         player.health = player.maxHealth;

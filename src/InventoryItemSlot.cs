@@ -43,9 +43,9 @@ public class InventoryItemSlot : MonoBehaviour
                 }
                 else
                 {
-                    // Swapping into the backpack updates the live array but not the save's
-                    // backpack, unlike a drop into an empty backpack slot.
+                    // Swapping into the backpack updates the live array and the save's backpack.
                     inventory.itemManager.backpack[inventory.slots.IndexOf(this) - 9] = itemHolding;
+                    inventory.itemManager.gameController.currentSave.Data.backpack[inventory.slots.IndexOf(this) - 9] = itemHolding.itemInt;
                 }
 
                 inventory.ghostItemSlot.itemHolding = previousHoldItem;
@@ -65,6 +65,7 @@ public class InventoryItemSlot : MonoBehaviour
                 } else
                 {
                     inventory.itemManager.backpack[inventory.slots.IndexOf(this) - 9] = inventory.itemManager.itemPool.itemIndex[0];
+                    inventory.itemManager.gameController.currentSave.Data.backpack[inventory.slots.IndexOf(this) - 9] = 0;
                 }
                 
                 inventory.ghostItemSlot.itemHolding = itemHolding;

@@ -312,6 +312,8 @@ public class ItemManager : MonoBehaviour
 		if (item != null && item.nameID == "credit_card" && !theftSource.isPlaying)
 		{
             theftSource.Play();
+            // Taking the card is Mr Beast's cue: his pre-fight stops this theme and leads into the battle.
+            if (FindObjectOfType<MrBeastScript>() is MrBeastScript beast) beast.StartCoroutine(beast.BeastPreFight());
         }
 
 		//Check for empt item slots

@@ -74,8 +74,8 @@ public class PipeCompassScript : MonoBehaviour
             
             angle -= playerTransform.eulerAngles.y;
             
-            // One wrap is enough because both angles are between -180 and 360 here.
-            if (angle < 0) angle += 360f;
+            // Atan2 gives -180..180 and the yaw 0..360, so the difference can reach -540: wrap until it is positive.
+            while (angle < 0) angle += 360f;
             
             int spriteIndex = GetSpriteIndexFromAng(angle);
             

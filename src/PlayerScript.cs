@@ -85,6 +85,7 @@ public class PlayerScript : MonoBehaviour
             return;
         }
         transform.Rotate(Vector3.up, Input.GetAxis("Mouse X") * mouseSensitivity);
+        ClickWorld();
 
         Vector3 input = transform.forward * Input.GetAxisRaw("Forward") + transform.right * Input.GetAxisRaw("Strafe");
         if (input.magnitude > 1f)
@@ -140,6 +141,33 @@ public class PlayerScript : MonoBehaviour
         if (guilt > 0f)
         {
             guilt -= dt;
+        }
+    }
+
+    // A left click (cursor locked) on what the crosshair meets within itemReach: the tent opens the shop, a pickup
+    // goes into the hotbar and a fountain gives its item while water lasts (a full hotbar leaves both).
+    void ClickWorld()
+    {
+        if (!gc.mouseLocked || !Input.GetMouseButtonDown(0) || !Physics.Raycast(cam.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0f)), out RaycastHit hit, itemReach))
+        {
+            return;
+        }
+        TentScript tent = hit.collider.GetComponent<TentScript>();
+        PickupScript pickup = hit.collider.GetComponent<PickupScript>();
+        WaterFountainScript fountain = hit.collider.GetComponent<WaterFountainScript>();
+        if (tent != null)
+        {
+            tent.OpenShop();
+        }
+        else if (pickup != null && !itemManager.CheckInventoryFull())
+        {
+            itemManager.CollectItem(pickup.itemNameID, true, pickup.item);
+            Destroy(pickup.gameObject);
+        }
+        else if (fountain != null && fountain.water > 0 && !itemManager.CheckInventoryFull())
+        {
+            fountain.water--;
+            itemManager.CollectItem(fountain.itemNameID, true, fountain.item);
         }
     }
 

@@ -19,10 +19,19 @@ public abstract class TestEnv : IDisposable
         Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("PROGRAM_DATA", DataDir);
         Engine.Reset();
+        UnityEngine.Random.InitState(1);   // the same draws whatever ran before
         // each test starts as a new program: ValtetoPrefs' tables pending from another test are forgotten
         foreach (var field in new[] { "cachedJson", "unsaved" })
             ((IDictionary)typeof(ValtetoPrefs).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         ValtetoPrefs.path = DataDir;
+    }
+
+    /// <summary>Leaves out the roaming NPCs that the core and item jobs do not use (Mr Beast's challenge, 1st Prize's hugs and
+    /// Playtime's shots stop or hurt the player); the world and battle tests have them.</summary>
+    protected static void PutAwayRoamers()
+    {
+        foreach (var npc in UnityEngine.Object.FindObjectsOfType<NPCBase>())
+            if (npc is MrBeastScript || npc is FirstPrizeScript || npc is PlaytimeScript) npc.gameObject.SetActive(false);
     }
 
     public void Dispose()

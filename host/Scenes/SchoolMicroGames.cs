@@ -236,7 +236,7 @@ public static partial class Scenes
         screen.incorrect = new Texture { name = "Incorrect" };
         screen.taldiFeed = Image("Taldi Feed", whole, "Taldi Feed", 1700, 850);
         screen.baldiFeed = Add<Animator>(screen.taldiFeed.gameObject);
-        screen.taldiAud = Audio(screen.taldiFeed.gameObject);
+        screen.taldiAud = Audio(Obj("Taldi Voice", root.transform));
         screen.tal_praises = new[] { Clip("Taldi Great Job", 1.5f), Clip("Taldi Wow", 1.2f), Clip("Taldi Amazing", 1.4f) };
         screen.microgamesText = Text("Games Count", whole, "0", 200, 950);
         screen.microgamesText.gameObject.SetActive(false);

@@ -54,8 +54,8 @@ namespace UnityEngine
                 RunStarts();
                 Broadcast("FixedUpdate");
                 foreach (var c in Live()) if (c is Rigidbody rb) rb.Simulate();
-                Time.inFixed = false;
                 Physics.Triggers();
+                Time.inFixed = false;
             }
             RunStarts();
             Broadcast("Update");

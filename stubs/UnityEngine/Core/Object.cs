@@ -93,7 +93,8 @@ namespace UnityEngine
             if (t.IsArray) return Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
             return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(Events.UnityEventBase).IsAssignableFrom(t)
-                || !t.IsGenericType && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t) && (t.IsValueType || t.IsSerializable);
+                // generic [Serializable] types of the game are serialized too (Unity 2020.1+); .NET's own containers are not
+                || (!t.IsGenericType || !(t.Namespace ?? "").StartsWith("System")) && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t) && (t.IsValueType || t.IsSerializable);
         }
 
         static void CopyFields(object from, object to, Dictionary<object, object> map, int depth)
