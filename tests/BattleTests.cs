@@ -8,42 +8,19 @@ using Xunit;
 
 /// <summary>Mr Beast, the battle, the Harry boss and the training room (B1-B4) from the School scene with typed
 /// commands, then the rules they rest on.</summary>
-public class BattleTests : TestEnv, IDisposable
+public class BattleTests : SceneTest
 {
-    readonly Commands c = new Commands();
-    readonly StringWriter output = new StringWriter();
-    readonly TextWriter console = Console.Out;
-    GameControllerScript gc;
-    PlayerScript ps;
     MrBeastScript beast;
     DeltaruneBattleController b;
 
-    public BattleTests()
-    {
-        Scenes.RegisterAll();
-        Console.SetOut(output);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Console.SetOut(console);
-        base.Dispose();
-    }
-
-    string Output => output.ToString();
-    static PlayerData Data => SaveLoadSystem.Instance.Data;
     static T Find<T>() where T : Component => Engine.Objects.Select(g => g.GetComponent<T>()).First(x => x != null);
-    int Count(string line) => Output.Split('\n').Count(l => l.Trim() == line);
     static string Text(string name) => Commands.Named(name).GetComponent<TMP_Text>().text;
 
     void Load(string mode = "story")
     {
-        PlayerPrefs.SetString("CurrentMode", mode);
-        SceneManager.LoadScene("School");
-        c.Play("wait 0.1");
-        gc = UnityEngine.Object.FindObjectOfType<GameControllerScript>();
-        ps = gc.player;
+        LoadSchool(mode);
         beast = Find<MrBeastScript>();
+        beast.challengeCooldown = 0; // no wait for his first challenge
         b = Find<DeltaruneBattleController>();
     }
 

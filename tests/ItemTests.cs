@@ -8,41 +8,17 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The item jobs (I1-I9) from the School scene builder with typed commands, then the rules they rest on.</summary>
-public class ItemTests : TestEnv, IDisposable
+public class ItemTests : SceneTest
 {
-    readonly Commands c = new Commands();
-    readonly StringWriter output = new StringWriter();
-    readonly TextWriter console = Console.Out;
-    GameControllerScript gc;
-    PlayerScript ps;
     ItemManager im;
 
-    public ItemTests()
-    {
-        Scenes.RegisterAll();
-        Console.SetOut(output);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Console.SetOut(console);
-        base.Dispose();
-    }
-
-    string Output => output.ToString();
-    static PlayerData Data => SaveLoadSystem.Instance.Data;
     static GameObject Named(string name) => Commands.Named(name);
-    int Count(string line) => Output.Split('\n').Count(l => l.Trim() == line);
     string[] Hotbar => im.inventory.Select(i => i.nameID).ToArray();
     string ItemName => im.itemText[1].text;
 
     void Load(string mode = "story")
     {
-        PlayerPrefs.SetString("CurrentMode", mode);
-        SceneManager.LoadScene("School");
-        c.Play("wait 0.1");
-        gc = UnityEngine.Object.FindObjectOfType<GameControllerScript>();
-        ps = gc.player;
+        LoadSchool(mode);
         im = ps.itemManager;
         PutAwayRoamers();
     }

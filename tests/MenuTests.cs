@@ -11,25 +11,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The menu jobs (M1-M14) run from the scene builders with typed commands, and the rules they rest on.</summary>
-public class MenuTests : TestEnv, IDisposable
+public class MenuTests : SceneTest
 {
-    readonly Commands c = new Commands();
-    readonly StringWriter output = new StringWriter();
-    readonly TextWriter console = Console.Out;
 
-    public MenuTests()
-    {
-        Scenes.RegisterAll();
-        Console.SetOut(output);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Console.SetOut(console);
-        base.Dispose();
-    }
-
-    string Output => output.ToString();
     static string Scene => SceneManager.GetActiveScene().name;
     static string TextOf(string name) => Commands.Named(name).GetComponent<TMP_Text>().text;
     static bool Active(string name) => Engine.Objects.Any(g => g.name == name && g.activeInHierarchy);

@@ -13,27 +13,10 @@ using Random = UnityEngine.Random;
 
 /// <summary>The micro-game screen and the micro-games (G1-G15): a notebook collected in School opens the screen, games
 /// are played with typed commands, then the rules they rest on.</summary>
-public class MicroGameTests : TestEnv, IDisposable
+public class MicroGameTests : SceneTest
 {
-    readonly Commands c = new Commands();
-    readonly StringWriter output = new StringWriter();
-    readonly TextWriter console = Console.Out;
-    GameControllerScript gc;
     WarioWareScreen screen;
 
-    public MicroGameTests()
-    {
-        Scenes.RegisterAll();
-        Console.SetOut(output);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Console.SetOut(console);
-        base.Dispose();
-    }
-
-    string Output => output.ToString();
     static string TextOf(string name) => Commands.Named(name).GetComponent<TMP_Text>().text;
     static bool Active(string name) => Engine.Objects.Any(g => g.name == name && g.activeInHierarchy);
     MicroGameBase Prefab(string name) => gc.learningScreen.allMicroGames.Append(gc.learningScreen.horse).First(g => g.name == name);

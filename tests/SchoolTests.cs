@@ -9,40 +9,16 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The School core jobs (S1-S10) from the scene builder with typed commands, then the rules they rest on.</summary>
-public class SchoolTests : TestEnv, IDisposable
+public class SchoolTests : SceneTest
 {
-    readonly Commands c = new Commands();
-    readonly StringWriter output = new StringWriter();
-    readonly TextWriter console = Console.Out;
-    GameControllerScript gc;
-    PlayerScript ps;
 
-    public SchoolTests()
-    {
-        Scenes.RegisterAll();
-        Console.SetOut(output);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Console.SetOut(console);
-        base.Dispose();
-    }
-
-    string Output => output.ToString();
-    static PlayerData Data => SaveLoadSystem.Instance.Data;
     static Transform Named(string name) => Commands.Named(name).transform;
     static GameObject Any(string name) => Engine.Objects.First(g => g.name == name);
     static string SpriteOf(Transform t) => t.GetComponent<Image>().sprite.name;
-    int Count(string line) => Output.Split('\n').Count(l => l.Trim() == line);
 
     void Load(string mode = "story")
     {
-        PlayerPrefs.SetString("CurrentMode", mode);
-        SceneManager.LoadScene("School");
-        c.Play("wait 0.1");
-        gc = UnityEngine.Object.FindObjectOfType<GameControllerScript>();
-        ps = gc.player;
+        LoadSchool(mode);
         PutAwayRoamers();
     }
 

@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using NorroVik.Options;
+using UnityEngine.SceneManagement;
 using UnityEngine;
 using Xunit;
 
@@ -34,9 +36,45 @@ public abstract class TestEnv : IDisposable
             if (npc is MrBeastScript || npc is FirstPrizeScript || npc is PlaytimeScript) npc.gameObject.SetActive(false);
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         Engine.Reset();
         try { Directory.Delete(DataDir, true); } catch (IOException) { }
+    }
+}
+
+/// <summary>A test that plays the scenes with typed commands and reads what the console shows.</summary>
+public abstract class SceneTest : TestEnv
+{
+    protected readonly Commands c = new Commands();
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+    protected GameControllerScript gc;
+    protected PlayerScript ps;
+
+    protected SceneTest()
+    {
+        Scenes.RegisterAll();
+        Console.SetOut(output);
+    }
+
+    public override void Dispose()
+    {
+        Console.SetOut(console);
+        base.Dispose();
+    }
+
+    protected string Output => output.ToString();
+    protected int Count(string line) => Output.Split('\n').Count(l => l.Trim() == line);
+    protected static PlayerData Data => SaveLoadSystem.Instance.Data;
+
+    /// <summary>School in a mode, run until its scripts have started.</summary>
+    protected void LoadSchool(string mode)
+    {
+        PlayerPrefs.SetString("CurrentMode", mode);
+        SceneManager.LoadScene("School");
+        c.Play("wait 0.1");
+        gc = UnityEngine.Object.FindObjectOfType<GameControllerScript>();
+        ps = gc.player;
     }
 }

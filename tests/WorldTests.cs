@@ -7,40 +7,17 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The School world jobs (W1-W11) from the scene builder with typed commands, then the rules they rest on.</summary>
-public class WorldTests : TestEnv, IDisposable
+public class WorldTests : SceneTest
 {
-    readonly Commands c = new Commands();
-    readonly StringWriter output = new StringWriter();
-    readonly TextWriter console = Console.Out;
-    GameControllerScript gc;
-    PlayerScript ps;
     TaskManagingScript tm;
 
-    public WorldTests()
-    {
-        Scenes.RegisterAll();
-        Console.SetOut(output);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Console.SetOut(console);
-        base.Dispose();
-    }
-
-    int Count(string line) => output.ToString().Split('\n').Count(l => l.Trim() == line);
-    static PlayerData Data => SaveLoadSystem.Instance.Data;
     static GameObject Any(string name) => Engine.Objects.First(g => g.name == name);
     static T One<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
     // the School scene in a mode, with every NPC put away but the ones named (others would wander into the job)
     void Load(string mode = "story", params string[] keep)
     {
-        PlayerPrefs.SetString("CurrentMode", mode);
-        SceneManager.LoadScene("School");
-        c.Play("wait 0.1");
-        gc = One<GameControllerScript>();
-        ps = gc.player;
+        LoadSchool(mode);
         tm = gc.taskScript;
         foreach (var npc in gc.npcs.Concat(UnityEngine.Object.FindObjectsOfType<NPCBase>())) npc.gameObject.SetActive(keep.Contains(npc.name));
     }

@@ -1,6 +1,8 @@
 // The scene builders' registry and the small helpers they share: objects, UI parts and blank art, made in code the way
 // the Unity scenes hold them.
 using System;
+using System.Reflection;
+using NorroVik.Game;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -90,6 +92,25 @@ public static partial class Scenes
     public static Toggle Toggle(string name, Transform parent, float x = 0, float y = 0) => Ui(name, parent, x, y).AddComponent<Toggle>();
 
     public static TMP_InputField Field(string name, Transform parent, float x = 0, float y = 0) => Ui(name, parent, x, y).AddComponent<TMP_InputField>();
+
+    // a private [SerializeField] field, set as the inspector would
+    public static void Serialized(object target, string field, object value) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+
+    public static UnityEvent Event(UnityAction call)
+    {
+        var e = new UnityEvent();
+        e.AddListener(call);
+        return e;
+    }
+
+    // a NorroVik BoxTrigger calling on the player's enter and exit, as the scene's events do
+    public static void OnPlayer(GameObject box, UnityAction enter, UnityAction exit)
+    {
+        var t = box.AddComponent<BoxTrigger>();
+        Serialized(t, "whenEnter", Event(enter));
+        Serialized(t, "whenExit", exit == null ? new UnityEvent() : Event(exit));
+    }
 
     public static AudioSource Audio(GameObject go) => go.AddComponent<AudioSource>();
 

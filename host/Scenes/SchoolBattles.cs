@@ -38,6 +38,7 @@ public static partial class Scenes
         Audio(beast.gameObject).clip = Clip("mr beast music", 30);
         Obj("Mr Beast Sprite", beast.transform).AddComponent<SpriteRenderer>().sprite = Sprite("mr beast");
         beast.theftTheme = im.theftSource;
+        beast.challengeCooldown = 60; // plain value: his first challenge waits a minute into the run
         beast.foundPlayer = Clip("beast found you");
         beast.lastToLeaveFuckingDies = Clip("beast last to leave");
         beast.lastToLeaveFuckingDiesFF = Clip("beast last to leave ff");
@@ -325,11 +326,7 @@ public static partial class Scenes
         t.harryStuff.SetActive(false);
         // the lever: walking into it pulls it (a trigger with an event, as the scene wires it)
         var lever = Box("Lever", t.harryStuff.transform, Vector3.zero, new Vector3(3, 10, 3), true).gameObject;
-        var pull = new UnityEvent();
-        pull.AddListener(t.ToggleHarry);
-        var trigger = lever.AddComponent<BoxTrigger>();
-        typeof(BoxTrigger).GetField("whenEnter", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(trigger, pull);
-        typeof(BoxTrigger).GetField("whenExit", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(trigger, new UnityEvent());
+        OnPlayer(lever, t.ToggleHarry, null);
         for (int i = 0; i < 9; i++)
         {
             if (npcs[i] == null) continue;

@@ -156,12 +156,12 @@ public static partial class Scenes
         for (int i = 0; i < 5; i++) Text("Key Field " + (i + 1), fields.transform, "", 600 + 180 * i, 540);
         var winBox = Image("Error Box", ui.transform, null, 960, 540);
         winBox.gameObject.SetActive(false);
-        SetPrivate(xp, "textArray", fields.transform);
-        SetPrivate(xp, "typey", new List<AudioClip> { Clip("Key Click 1", 0.1f), Clip("Key Click 2", 0.1f) });
-        SetPrivate(xp, "mashText", Text("Mash Text", ui.transform, "MASH THE KEYBOARD!", 960, 800).gameObject);
-        SetPrivate(xp, "errorBox", winBox);
-        SetPrivate(xp, "errorBoxes", new GenericDictionary<string, Sprite> { ["Win"] = Sprite("Windows Activated"), ["Error"] = Sprite("Windows Error") });
-        SetPrivate(xp, "errorSounds", new GenericDictionary<string, AudioClip> { ["Win"] = Clip("XP Startup", 2f), ["Error"] = Clip("XP Error", 1f) });
+        Serialized(xp, "textArray", fields.transform);
+        Serialized(xp, "typey", new List<AudioClip> { Clip("Key Click 1", 0.1f), Clip("Key Click 2", 0.1f) });
+        Serialized(xp, "mashText", Text("Mash Text", ui.transform, "MASH THE KEYBOARD!", 960, 800).gameObject);
+        Serialized(xp, "errorBox", winBox);
+        Serialized(xp, "errorBoxes", new GenericDictionary<string, Sprite> { ["Win"] = Sprite("Windows Activated"), ["Error"] = Sprite("Windows Error") });
+        Serialized(xp, "errorSounds", new GenericDictionary<string, AudioClip> { ["Win"] = Clip("XP Startup", 2f), ["Error"] = Clip("XP Error", 1f) });
 
         // G11 Quarter: a quarter on the floor 5 units ahead; the item slot shows what was picked.
         var quarter = Game<QuarterGame>("Quarter", "Grab it!", MicroGameBase.MicrogameTypes.Mouse);
@@ -195,7 +195,7 @@ public static partial class Scenes
         horse.wheat = Image("Wheat", ui.transform, "Wheat", 960, 200).gameObject;
         horse.minFeedingTries = 3; horse.maxFeedingTries = 5;
         horse.horseFed = Clip("Horse Neigh", 1f);
-        SetPrivate(horse, "feed", new List<AudioClip> { Clip("Munch 1", 0.3f), Clip("Munch 2", 0.3f) });
+        Serialized(horse, "feed", new List<AudioClip> { Clip("Munch 1", 0.3f), Clip("Munch 2", 0.3f) });
 
         // G14 Test game: the soul falls onto its target below.
         var test = Game<TestMicroGame>("Test", "Touch it!", MicroGameBase.MicrogameTypes.Arrows);
@@ -268,9 +268,6 @@ public static partial class Scenes
         s.learningScreen = screen;
         s.gc.learningScreen = screen;
     }
-
-    static void SetPrivate(object target, string field, object value) =>
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 }
 
 /// <summary>Scene side of the camera (Cinemachine's brain on the main camera; the package is not here): the live

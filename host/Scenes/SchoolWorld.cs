@@ -19,25 +19,6 @@ public partial class SchoolParts
 
 public static partial class Scenes
 {
-    // a private [SerializeField] field, set as the inspector would
-    static void Serialized(object target, string field, object value) =>
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-
-    static UnityEvent Event(UnityAction call)
-    {
-        var e = new UnityEvent();
-        e.AddListener(call);
-        return e;
-    }
-
-    // a NorroVik BoxTrigger calling on the player's enter and exit, as the scene's events do
-    static void OnPlayer(GameObject box, UnityAction enter, UnityAction exit)
-    {
-        var t = box.AddComponent<BoxTrigger>();
-        Serialized(t, "whenEnter", Event(enter));
-        Serialized(t, "whenExit", exit == null ? new UnityEvent() : Event(exit));
-    }
-
     // an NPC's sprite, turned to the camera every frame
     static SpriteRenderer Billboarded(string sprite, Transform parent)
     {
