@@ -54,14 +54,12 @@ namespace Discord
     {
         public delegate void UpdateActivityHandler(Result result);
         private readonly Discord discord;
-        public Activity Current { get; private set; }
 
         internal ActivityManager(Discord discord) { this.discord = discord; }
 
         public void UpdateActivity(Activity activity, UpdateActivityHandler callback)
         {
             discord.Check();
-            Current = activity;
             Console.WriteLine("[discord] " + activity.Details + " | " + activity.State + " | " + activity.Assets.LargeImage);
             discord.callbacks.Add(() => callback?.Invoke(Result.Ok));
         }
