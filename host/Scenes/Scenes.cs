@@ -112,6 +112,10 @@ public static partial class Scenes
         Serialized(t, "whenExit", exit == null ? new UnityEvent() : Event(exit));
     }
 
+    /// <summary>A box collider (a trigger when asked) on a new object.</summary>
+    public static BoxCollider Box(string name, Transform parent, Vector3 position, Vector3 size, bool trigger = false) =>
+        Add<BoxCollider>(Obj(name, parent, position), b => { b.size = size; b.isTrigger = trigger; });
+
     public static AudioSource Audio(GameObject go) => go.AddComponent<AudioSource>();
 
     /// <summary>Missing art: a blank sprite with a name.</summary>

@@ -19,9 +19,6 @@ public partial class SchoolParts
 
 public static partial class Scenes
 {
-    static BoxCollider Box(string name, Transform parent, Vector3 position, Vector3 size, bool trigger = false) =>
-        Add<BoxCollider>(Obj(name, parent, position), b => { b.size = size; b.isTrigger = trigger; });
-
     static Material[] Materials(params string[] names) => names.Select(n => new Material { name = n }).ToArray();
 
     static T Npc<T>(string name, Transform parent, Vector3 position) where T : Component

@@ -55,8 +55,7 @@ public static partial class Scenes
         var places = new[] { abode, store };
         ImLazySoImGivingTheSecretSceneAFaderScript Fader(string name, GameObject place)
         {
-            var go = Obj(name, place.transform, new Vector3(8, 2, 10));
-            go.AddComponent<BoxCollider>().size = new Vector3(2, 3, 0.5f);
+            var go = Box(name, place.transform, new Vector3(8, 2, 10), new Vector3(2, 3, 0.5f)).gameObject;
             var f = go.AddComponent<ImLazySoImGivingTheSecretSceneAFaderScript>();
             f.player = ps;
             f.places = places;
@@ -64,14 +63,7 @@ public static partial class Scenes
             f.abodeAudio.clip = Clip("abode", 3f);
             return f;
         }
-        GameObject Trigger(string name, GameObject place)
-        {
-            var go = Obj(name, place.transform, new Vector3(0, 1, 25));
-            var box = go.AddComponent<BoxCollider>();
-            box.size = new Vector3(8, 4, 2);
-            box.isTrigger = true;
-            return go;
-        }
+        GameObject Trigger(string name, GameObject place) => Box(name, place.transform, new Vector3(0, 1, 25), new Vector3(8, 4, 2), true).gameObject;
         var abodeFader = Fader("Abode Fader", abode);
         var storeFader = Fader("Store Fader", store);
         abodeFader.bruh = storeFader;
