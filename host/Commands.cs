@@ -23,6 +23,7 @@ public class Commands
     public bool Quit;
     int waitFrames;
     readonly List<KeyCode> release = new List<KeyCode>();
+    readonly List<Action> clicks = new List<Action>();
     GameObject hovered;
 
     public bool Idle => waitFrames == 0;
@@ -30,9 +31,13 @@ public class Commands
     public void Frame()
     {
         var up = release.ToArray();
+        var clicked = clicks.ToArray();
         release.Clear();
+        clicks.Clear();
         Engine.Step();
         foreach (var k in up) Engine.KeyUp(k);
+        // as in Unity, a UI element takes a click when the button comes up, after the frame that saw it go down
+        foreach (var a in clicked) Engine.Call(a);
         if (waitFrames > 0) waitFrames--;
     }
 
@@ -158,8 +163,10 @@ public class Commands
     {
         Hover(go);
         var data = new PointerEventData(EventSystem.current) { button = button == 0 ? PointerEventData.InputButton.Left : PointerEventData.InputButton.Right };
-        foreach (var h in go.GetComponents<IPointerClickHandler>()) Engine.Call(() => h.OnPointerClick(data));
         Press(KeyCode.Mouse0 + button);
+        foreach (var h in go.GetComponents<IPointerClickHandler>()) clicks.Add(() => h.OnPointerClick(data));
+        // the next command waits for the frame after the click, as the next one a person does would
+        if (clicks.Count > 0) waitFrames = 2;
     }
 
     static void Pick(GameObject go, string entry)

@@ -41,7 +41,8 @@ public static class Program
         long frame = 0;
         while (!commands.Quit && !Application.quitRequested)
         {
-            while (commands.Idle && lines.TryDequeue(out string line)) commands.Do(line);
+            // one line a frame, as a person types; the first scene has had its first frame before the first line
+            if (frame > 1 && commands.Idle && lines.TryDequeue(out string line)) commands.Do(line);
             if (commands.Quit) break;
             commands.Frame();
             frame++;

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Taldi.JSON;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -82,6 +83,7 @@ public class GameControllerScript : MonoBehaviour
     public TMP_Text cafeText;
     public TMP_Text plantsText;
     public TMP_Text chalkText;
+    public AutoGUIScaler hudScaler;
 
     [Header("Audio")]
     public AudioSource audioDevice;
@@ -122,10 +124,16 @@ public class GameControllerScript : MonoBehaviour
         player.hardcore = data.hardcoreMode;
         UpdateNotebookCount();
         LockMouse();
+        // The options' HUD scale: 0 follows the screen size, 1 to 3 fix the HUD's scale factor.
+        int hudScale = JSONData<OptionsData>.Current.hudScaleIndex;
+        hudScaler.autoScale = hudScale == 0;
+        if (hudScale > 0) hudScaler.scaler.scaleFactor = hudScale;
     }
 
     void Update()
     {
+        // The run's time (not while paused) goes to the statistics, saved with the others.
+        currentSave.Data.playTimeSeconds += Time.deltaTime;
         // Harry beaten the lmao way: the game stops and the secret hint plays (on unscaled time), then the run is left.
         if (gameOverSim && !hint.lmao) { Time.timeScale = 0f; hint.StartCoroutine(hint.FuckassCutscene()); }
         // Tab opens the inventory screen (hotbar and backpack) with a free cursor, and closes it.

@@ -1,4 +1,5 @@
 using System.Collections;
+using Taldi.JSON;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -65,6 +66,10 @@ public class PlayerScript : MonoBehaviour
     void Start()
     {
         cc = GetComponent<CharacterController>();
+        // The saved options: the sensitivity scales the mouse turn and the camera takes the field of view.
+        OptionsData options = JSONData<OptionsData>.Current;
+        mouseSensitivity *= options.sensitivity;
+        cam.fieldOfView = options.fov;
     }
 
     void Update()

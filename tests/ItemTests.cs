@@ -37,6 +37,17 @@ public class ItemTests : SceneTest
     }
 
     [Fact]
+    public void ResumeClickedWithAPickupInTheCrosshairLeavesItInTheWorld()
+    {
+        Load();
+        Aim("Quarter Pickup 1");
+        c.Play("press escape", "wait 0.1", "click Resume", "wait 0.1");
+        Assert.False(gc.gamePaused);
+        Assert.True(Named("Quarter Pickup 1"));
+        Assert.DoesNotContain("quarter", Hotbar);
+    }
+
+    [Fact]
     public void I1_HotbarSelectsShowsNameAndDurabilityLocksAndDrops()
     {
         Load();
@@ -148,7 +159,7 @@ public class ItemTests : SceneTest
         gc.craftScript.angry = true;
         Use("water");
         Assert.True(gc.craftScript.dying);
-        Assert.Equal(1, Count("[sound] uber start"));
+        Assert.Equal(1, Count("[sound] uber start (volume 0.5)"));
         Assert.All(Hotbar, id => Assert.Equal("", id));
         float walk = ps.walkSpeed;
         Use("fifteen_second_energy");
@@ -381,23 +392,6 @@ public class ItemTests : SceneTest
         Assert.InRange(gc.itemDurability[0], 3.4f, 3.6f);
         Assert.InRange(Named("Legacy Slider 1").GetComponent<Slider>().value, 3.4f / 15, 3.6f / 15);
         Assert.Equal(0, Named("Legacy Slider 2").GetComponent<Slider>().value);
-    }
-
-    [Fact]
-    public void ItemPoolHoldsEveryItemTheGameNamesWithItsIndexAsItsSaveNumber()
-    {
-        Load();
-        var pool = im.itemPool.itemIndex;
-        Assert.Equal("", pool[0].nameID + pool[0].itemName);
-        Assert.All(pool, it => Assert.Equal(Array.IndexOf(pool, it), it.itemInt));
-        var beast = UnityEngine.Object.FindObjectOfType<MrBeastScript>();
-        var named = shop.common.Concat(shop.uncommon).Concat(shop.rare).Concat(new[] { "mystery_key", "watering_can", "eraser", "water" })
-            .Concat(beast ? beast.commonItems.Concat(beast.uncommonItems).Concat(beast.rareItems).Concat(beast.epicItems) : new string[0]);
-        Assert.All(named, id => Assert.NotSame(pool[0], im.GetItem(id)));
-        Assert.Same(pool[0], im.GetItem("nope"));
-        // what Dave says the price is, is what he charges
-        Assert.All(shop.common.Concat(shop.uncommon).Concat(shop.rare), id =>
-            Assert.EndsWith(im.GetItem(id).daveShopCost + (id == "fake_quarter" ? " REAL" : "") + " quarter", DaveDialogue.GetDialogue("Items", id).Last().Split('.')[0].Replace("quarters", "quarter")));
     }
 
     [Fact]

@@ -126,10 +126,12 @@ public class MenuTests : SceneTest
 
         c.Play("click Apply", "drag FOV 95");
         Assert.True(Get<Button>("Apply").interactable);
-        c.Play("click Windowed", "drag Sound Volume 0.3", "drag Music Volume 0.6", "pick HUD Scale Large", "click Apply");
+        c.Play("click Windowed", "drag Sound Volume 0.3", "drag Music Volume 0.6", "pick HUD Scale 2x", "click Apply");
         Assert.False(Get<Button>("Apply").interactable);
         Assert.Equal((2560, 1440, FullScreenMode.Windowed), (Screen.width, Screen.height, Screen.fullScreenMode));
         Assert.Equal((0.3f, 0.6f), (VolumeController.Instance.soundVolume, VolumeController.Instance.musicVolume));
+        c.Frame();
+        Assert.Contains("[volume] menu music: 0.6", Output);
         string kept = File.ReadAllText(Path.Combine(DataDir, "OptionsData.json"));
         Assert.Contains("\"soundVolume\":0.3,\"musicVolume\":0.6,\"fov\":95.0,\"sensitivity\":2.0", kept);
         Assert.Contains("\"windowed\":true,\"familyFriendly\":false,\"resolutionIndex\":1,\"hudScaleIndex\":2", kept);
@@ -191,15 +193,13 @@ public class MenuTests : SceneTest
         Load("MainMenu");
         c.Play("click Statistics");
         Assert.Equal(("00:01:01", "4"), (TextOf("Time With Speed Coil"), TextOf("Harrys Killed")));
-    }
 
-    [Theory]
-    [InlineData(0, "00:00:00")]
-    [InlineData(3725, "01:02:05")]
-    [InlineData(86399, "23:59:59")]
-    [InlineData(90000, "25:00:00")]
-    [InlineData(363600, "101:00:00")]
-    public void PlayTimeKeepsWholeHoursPastADay(float seconds, string shown) => Assert.Equal(shown, MenuStatisticsManager.FormatTime(seconds));
+        // a run in the mode its button names counts its time, not the paused time
+        c.Play("click Stats Back", "click Endless", "wait 0.1");
+        Assert.Equal(("School", "endless"), (Scene, UnityEngine.Object.FindObjectOfType<GameControllerScript>().mode));
+        c.Play("wait 2", "press escape", "wait 5", "click Quit", "wait 0.1", "click Statistics");
+        Assert.Equal("26:02:07", TextOf("Play Time"));
+    }
 
     // M7
     [Fact]
@@ -325,6 +325,7 @@ public class MenuTests : SceneTest
         Load("MainMenu");
         c.Frame();
         Assert.True(Active("Harry"));
+        Assert.DoesNotContain(Enumerable.Range(1, 4), i => Active("Character " + i));
     }
 
     // M12

@@ -39,7 +39,15 @@ public class SchoolTests : SceneTest
     [Fact]
     public void S1_StoryRunWalksToNotebooksPlaysTheMicroGamesAndWinsAtTheLastExit()
     {
+        var options = JSONData<OptionsData>.Current;
+        options.sensitivity = 2; options.fov = 95; options.hudScaleIndex = 3;
+        options.Save();
         Load();
+        // the saved options: field of view, HUD scale, and a mouse move turns 10 x the base 2 x the saved 2
+        Assert.Equal((95f, 3f), (ps.cam.fieldOfView, Any("Master HUD").GetComponent<AutoGUIScaler>().currentScale));
+        c.Play("mouse 10 0");
+        Assert.Equal(40, ps.transform.eulerAngles.y, 1);
+        c.Play("mouse -10 0");
         c.Play("hold w", "wait 1", "release w", "turn Door 1", "hold w", "wait 0.8", "release w", "click Door 1", "wait 0.1",
             "turn Notebook black", "hold w", "wait 0.7", "release w", "turn Notebook black", "click Notebook black", "wait 0.2");
         Assert.Equal(1, gc.notebooks);

@@ -1,4 +1,4 @@
-// The main menu: character and background, banner, mode buttons (each sets PlayerPrefs "CurrentMode" and loads School),
+// The main menu: character and background, banner, mode buttons (ModeSelectScript starts School in the button's mode),
 // the panels Options, Player Color, Statistics, Credits and GameJolt, the notice with the version check, and the
 // secret button. Panels start closed; their buttons open them as the scene's UI events do.
 using System.Collections.Generic;
@@ -6,7 +6,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -15,7 +14,7 @@ public static partial class Scenes
     {
         Camera();
         Obj("EventSystem").AddComponent<EventSystem>();
-        var music = Audio(Obj("Menu Music"));
+        var music = Audio(Obj("Menu Music"), true);
         music.clip = Clip("menu music", 120f);
         music.loop = true;
         music.Play();
@@ -27,9 +26,11 @@ public static partial class Scenes
 
         // dressing: a random character and background, the rare logo, the scrolling banner
         var background = Image("Background", c, null, 960, 540);
+        // the characters start hidden: TF2CharacterScript turns on the one it picks
         var characters = new List<GameObject>();
         for (int i = 1; i <= 4; i++) characters.Add(Image("Character " + i, c, "character " + i, 1400, 500).gameObject);
         var harry = Image("Harry", c, "harry", 1400, 500).gameObject;
+        foreach (var character in characters) character.SetActive(false);
         harry.SetActive(false);
         var logo = Image("Logo", c, "logo", 400, 950);
         Add<TF2CharacterScript>(Obj("Characters", c), t =>
@@ -54,10 +55,11 @@ public static partial class Scenes
         Add<PlatformSpecificMenu>(Obj("Platform Menu", c), p => { p.pC = pc; p.mobile = mobile; });
 
         string[,] modes = { { "Play", "story" }, { "Endless", "endless" }, { "Harry", "harry" }, { "Training", "training" }, { "Legacy Endless", "legacyEndless" } };
+        var modeSelect = pc.AddComponent<ModeSelectScript>();
         for (int i = 0; i < modes.GetLength(0); i++)
         {
             string mode = modes[i, 1];
-            var b = Button(modes[i, 0], pc.transform, () => { PlayerPrefs.SetString("CurrentMode", mode); SceneManager.LoadScene("School"); }, modes[i, 0].ToUpper(), 300, 700 - 70 * i);
+            var b = Button(modes[i, 0], pc.transform, () => modeSelect.StartMode(mode), modes[i, 0].ToUpper(), 300, 700 - 70 * i);
             var icon = Image(modes[i, 0] + " Icon", b.transform, "icon " + mode, 200, 700 - 70 * i);
             // TF2-style colours (plain values): grey-tan at rest, white under the pointer
             Add<TF2ButtonScript>(b.gameObject, t =>
@@ -152,8 +154,9 @@ public static partial class Scenes
         o.windowed = Toggle("Windowed", t, 1200, 620);
         o.resText = Text("Resolution", t, "", 960, 540);
         o.hudScaleDropdown = Ui("HUD Scale", t, 960, 480).AddComponent<TMP_Dropdown>();
-        o.hudScaleDropdown.options.AddRange(new[] { new TMP_Dropdown.OptionData("Small"), new TMP_Dropdown.OptionData("Medium"), new TMP_Dropdown.OptionData("Large") });
-        o.hudScaleDropdown.captionText = Text("HUD Scale Label", o.hudScaleDropdown.transform, "Small", 960, 480);
+        // the HUD scale: Auto follows the screen size, the others fix the HUD's scale factor (GameControllerScript)
+        o.hudScaleDropdown.options.AddRange(new[] { new TMP_Dropdown.OptionData("Auto"), new TMP_Dropdown.OptionData("1x"), new TMP_Dropdown.OptionData("2x"), new TMP_Dropdown.OptionData("3x") });
+        o.hudScaleDropdown.captionText = Text("HUD Scale Label", o.hudScaleDropdown.transform, "Auto", 960, 480);
         o.applyButton = Button("Apply", t, o.OnSettingsApply, "Apply", 900, 300);
         o.applyButtonImage = o.applyButton.GetComponent<Image>();
         o.applyButtonText = (TextMeshProUGUI)o.applyButton.Label();

@@ -3,8 +3,10 @@
 using System;
 using System.Reflection;
 using NorroVik.Game;
+using Taldi;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -20,6 +22,22 @@ public static partial class Scenes
         SceneManager.Register("Results", Results);
         SceneManager.Register("School", School);
         VersionServer.Register();
+        RegisterAudio();
+    }
+
+    // the project's two audio mixers, music and every other sound, and the Resources prefab of the VolumeController
+    // that sets their volumes
+    static AudioMixerGroup musicGroup, soundGroup;
+    static void RegisterAudio()
+    {
+        var music = new AudioMixer { name = "Music", volumeParameter = "MusicVolume" };
+        var sound = new AudioMixer { name = "Sound", volumeParameter = "SoundVolume" };
+        musicGroup = new AudioMixerGroup { name = "Music", audioMixer = music };
+        soundGroup = new AudioMixerGroup { name = "Sound", audioMixer = sound };
+        var prefab = Engine.Prefab(Obj("VolumeController"));
+        UnityEngine.Object.DontDestroyOnLoad(prefab);
+        Add<VolumeController>(prefab, v => { v.musicMixer = music; v.soundMixer = sound; });
+        Resources.Register("VolumeController", prefab);
     }
 
     /// <summary>A plain object under a parent (or at the root), active, at a local position.</summary>
@@ -116,7 +134,13 @@ public static partial class Scenes
     public static BoxCollider Box(string name, Transform parent, Vector3 position, Vector3 size, bool trigger = false) =>
         Add<BoxCollider>(Obj(name, parent, position), b => { b.size = size; b.isTrigger = trigger; });
 
-    public static AudioSource Audio(GameObject go) => go.AddComponent<AudioSource>();
+    /// <summary>An audio source playing through the sound mixer, or the music mixer for music.</summary>
+    public static AudioSource Audio(GameObject go, bool music = false)
+    {
+        var a = go.AddComponent<AudioSource>();
+        a.outputAudioMixerGroup = music ? musicGroup : soundGroup;
+        return a;
+    }
 
     /// <summary>Missing art: a blank sprite with a name.</summary>
     public static Sprite Sprite(string name) => new Sprite { name = name };

@@ -35,7 +35,7 @@ public static partial class Scenes
         // manager's (collecting the credit card plays it)
         var beast = s.mrBeast = Npc<MrBeastScript>("MrBeast", world, new Vector3(0, 0, 70));
         Audio(beast.gameObject);
-        Audio(beast.gameObject).clip = Clip("mr beast music", 30);
+        Audio(beast.gameObject, true).clip = Clip("mr beast music", 30);
         Obj("Mr Beast Sprite", beast.transform).AddComponent<SpriteRenderer>().sprite = Sprite("mr beast");
         beast.theftTheme = im.theftSource;
         beast.challengeCooldown = 60; // plain value: his first challenge waits a minute into the run
@@ -212,7 +212,7 @@ public static partial class Scenes
         LoopPlayer Loop(string name)
         {
             var go = Obj(name);
-            var src = Audio(go);
+            var src = Audio(go, true);
             src.clip = Clip(name, 60);
             src.loop = true;
             return Add<LoopPlayer>(go, l => { l.source = src; l.loopLength = 480 * 60; });
@@ -315,7 +315,7 @@ public static partial class Scenes
         var room = Obj("Training Room", s.world);
         var t = s.training = Add<TrainingController>(room, c =>
         {
-            Audio(room);
+            Audio(room, true);
             c.player = s.player;
             c.npcs = npcs;
             c.trainingMusic = Enumerable.Range(0, 11).Select(i => Clip("training music " + i, 60)).ToArray();

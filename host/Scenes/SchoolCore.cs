@@ -110,7 +110,7 @@ public static partial class Scenes
         gun.SetActive(false);
         Add<FamilyFriendlyManager>(Obj("Family Friendly", hud), f => { f.doomHand = handImage; f.ffHand = Sprite("hand family friendly"); f.funnyGun = gun; });
         var scaler = hudGo.AddComponent<CanvasScaler>();
-        Add<AutoGUIScaler>(hudGo, a => { a.scaler = scaler; a.hand = hand; a.autoScale = true; });
+        gc.hudScaler = Add<AutoGUIScaler>(hudGo, a => { a.scaler = scaler; a.hand = hand; a.autoScale = true; });
 
         // the pause menu (its own canvas) with the mod menu behind a button shown once the mod menu is bought
         var pause = gc.pauseMenu = Ui("Pause Menu", null, 960, 540);

@@ -88,7 +88,7 @@ public static partial class Scenes
         im.grayOut = Image("Hotbar Gray", hud, "hotbar gray", 960, 60).gameObject;
         im.grayOut.SetActive(false);
         var theftGo = Obj("Theft Sound", imGo.transform);
-        im.theftSource = Audio(theftGo);
+        im.theftSource = Audio(theftGo, true);
         im.theftSource.clip = im.theft = Clip("theft", 2);
         im.quarterUse = Clip("quarter use"); im.pipeUse = Clip("pipe use"); im.marioWhistle = Clip("mario whistle");
         im.bsodaSpray = Clip("bsoda spray"); im.wdSpray = Clip("wd spray"); im.speedCoilUse = Clip("speed coil use");

@@ -28,7 +28,7 @@ public static partial class Scenes
         T Game<T>(string name, string instruction, MicroGameBase.MicrogameTypes type) where T : MicroGameBase
         {
             var root = Engine.Prefab(Obj(name, null, area));
-            Audio(root); Audio(root);
+            Audio(root); Audio(root, true);
             ui = Obj("Canvas", root.transform);
             ui.transform.position = Vector3.zero;
             var g = root.AddComponent<T>();

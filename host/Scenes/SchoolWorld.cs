@@ -40,7 +40,7 @@ public static partial class Scenes
         var board = Engine.Prefab(Ui("Objectask Board", null, 960, 540));
         var os = board.AddComponent<ObjectaskSystem>();
         Audio(board);
-        Audio(board);
+        Audio(board, true);
         Ui("NES Background", board.transform, 960, 540).AddComponent<RawImage>().gameObject.AddComponent<ScrollingBG>().xx = 0.002f;
         var screen = os.entireScreen = Ui("Objectask Screen", board.transform, 960, 540);
         os.screen = Image("Board Screen", screen.transform, "objectask board", 960, 540);

@@ -31,6 +31,7 @@ public static partial class Scenes
             g.fader = Image("Fader", hud.transform, null, 960, 540);
             g.fader.color = new Color(0, 0, 0, 0);
             g.audioDevice = Audio(g.gameObject);
+            g.hudScaler = Add<AutoGUIScaler>(hud, a => { a.scaler = Add<CanvasScaler>(hud); a.autoScale = true; });
         });
         ps.gc = gc;
         ps.itemManager = Hotbar(hud.transform, ps, gc);
@@ -79,7 +80,7 @@ public static partial class Scenes
     static ItemManager Hotbar(Transform hud, PlayerScript player, GameControllerScript gc)
     {
         var m = Ui("Hotbar", hud, 960, 60).AddComponent<ItemManager>();
-        m.gameObject.AddComponent<AudioSource>();
+        Audio(m.gameObject);
         m.player = player;
         m.gameController = gc;
         m.itemPool = new ItemPool { name = "ItemPool", itemIndex = new[] { new Item { itemName = "", nameID = "", itemSprite = Sprite("empty slot") } } };

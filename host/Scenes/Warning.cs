@@ -8,7 +8,7 @@ public static partial class Scenes
     static void Warning()
     {
         Camera();
-        // the GameJolt API prefab sits in the first scene and is kept (it signs a remembered user in again)
+        // the GameJolt API prefab sits in the first scene and is kept across scenes
         Obj("GameJoltAPI").AddComponent<GameJoltAPI>();
         var canvas = Ui("Warning Canvas");
         Text("Warning Title", canvas.transform, "WARNING", 960, 900);

@@ -76,24 +76,35 @@ namespace UnityEngine
         bool playing;
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
+        public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
         public float pitch { get; set; } = 1;
         public bool loop { get; set; }
         public bool mute { get; set; }
         public bool isPlaying => isActiveAndEnabled && (playing && (loop || Time.unscaledTime < endTime) || Time.unscaledTime < oneShotEnd);
 
         float Length(AudioClip c) => c == null ? 0 : c.length / Math.Max(0.01f, Math.Abs(pitch));
-        bool CanPlay(AudioClip c)
+        // a sound below full volume (its source's, its mixer's) shows its level; a mixer change is heard while it plays
+        float heard = 1;
+        float MixerLevel => outputAudioMixerGroup?.audioMixer?.Level ?? 1;
+        bool CanPlay(AudioClip c, float scale = 1)
         {
             if (!isActiveAndEnabled) { Console.WriteLine("[warn] Can not play a disabled audio source"); return false; }
-            if (c != null) Console.WriteLine($"[sound] {c.name}");
+            float level = volume * scale * (heard = MixerLevel);
+            if (c != null) Console.WriteLine($"[sound] {c.name}" + (level < 0.995f ? $" (volume {level:0.##})" : ""));
             return c != null;
+        }
+        internal override void Tick()
+        {
+            if (!playing || !isPlaying || MixerLevel == heard) return;
+            heard = MixerLevel;
+            Console.WriteLine($"[volume] {clip.name}: {volume * heard:0.##}");
         }
         public void Play() { pausedLeft = -1; if (playing = CanPlay(clip)) endTime = Time.unscaledTime + Length(clip); }
         public void Stop() { playing = false; oneShotEnd = 0; pausedLeft = -1; }
         public void Pause() { if (isPlaying) { pausedLeft = Math.Max(endTime, oneShotEnd) - Time.unscaledTime; playing = false; oneShotEnd = 0; } }
         public void UnPause() { if (pausedLeft >= 0) { playing = true; endTime = Time.unscaledTime + pausedLeft; pausedLeft = -1; } }
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
-        public void PlayOneShot(AudioClip clip, float volumeScale) { if (CanPlay(clip)) oneShotEnd = Math.Max(oneShotEnd, Time.unscaledTime + Length(clip)); }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { if (CanPlay(clip, volumeScale)) oneShotEnd = Math.Max(oneShotEnd, Time.unscaledTime + Length(clip)); }
     }
 }
 

@@ -110,5 +110,13 @@ namespace UnityEngine.Audio
         readonly System.Collections.Generic.Dictionary<string, float> values = new System.Collections.Generic.Dictionary<string, float>();
         public bool SetFloat(string name, float value) { values[name] = value; return true; }
         public bool GetFloat(string name, out float value) => values.TryGetValue(name, out value);
+        // the exposed parameter that the mixer asset routes to its master volume, in decibels (0 is full volume)
+        public string volumeParameter { get; set; }
+        internal float Level => volumeParameter != null && GetFloat(volumeParameter, out float db) ? Mathf.Pow(10, db / 20) : 1;
+    }
+
+    public class AudioMixerGroup : Object
+    {
+        public AudioMixer audioMixer { get; set; }
     }
 }
