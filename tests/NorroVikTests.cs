@@ -342,6 +342,17 @@ public class NorroVikTests : TestEnv
     }
 
     [Fact]
+    public void L25_SaveWritesWhatWasSetOnTheSlotTable()
+    {
+        Directory.CreateDirectory(Path.Combine(DataDir, "Saves"));
+        SaveFiles.file = new PlayerFile();
+        ValtetoPrefs.SetValue(SaveFiles.saveTable, "coins", 7, true, SaveFiles.passkey);
+        SaveFiles.Save();
+        string text = File.ReadAllText(ValtetoPrefs.GetFilePath(SaveFiles.saveTable, true));
+        Assert.Equal("{\"coins\":7}", AESEncryption.DecryptText(Convert.FromBase64String(text), SaveFiles.passkey));
+    }
+
+    [Fact]
     public void L26_SerializedKeyCodeJson()
     {
         Assert.Equal("{\"key\":\"Space\"}", JsonConvert.SerializeObject(new SerializedKeyCode(KeyCode.Space)));

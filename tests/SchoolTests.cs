@@ -227,6 +227,18 @@ public class SchoolTests : SceneTest
     }
 
     [Fact]
+    public void S6_NoClipWalksThroughAWallAndOffStopsAtIt()
+    {
+        Data.hasModMenu = true;
+        Load();
+        ps.transform.position = new Vector3(5, 0, 3.5f);   // Room 1's wall stands at x 9.5..10.5
+        c.Play("press escape", "click Mods", "click No Clip", "click Resume", "hold d", "wait 0.5", "release d");
+        Assert.True(ps.transform.position.x > 11);
+        c.Play("press escape", "click No Clip", "click Resume", "hold a", "wait 0.5", "release a");
+        Assert.InRange(ps.transform.position.x, 11f, 12f);
+    }
+
+    [Fact]
     public void S7_FamilyFriendlySwapsTheHandAndShowsTheGun()
     {
         OptionsData.Current.familyFriendly = true;

@@ -130,9 +130,11 @@ public static partial class Scenes
     {
         var u = b.gameObject.AddComponent<TextUnderliner>();
         u.text = b.Label();
-        var hover = b.gameObject.AddComponent<HoverEvents>();
-        hover.onEnter.AddListener(u.Underline);
-        hover.onExit.AddListener(u.Ununderline);
+        var hover = b.gameObject.AddComponent<EventTrigger>();
+        hover.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerEnter });
+        hover.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerExit });
+        hover.triggers[0].callback.AddListener(_ => u.Underline());
+        hover.triggers[1].callback.AddListener(_ => u.Ununderline());
     }
 
     static void OptionsPanel(GameObject p)
@@ -223,12 +225,4 @@ public static partial class Scenes
         s.arrow = Button("Credits Next", t, () => s.ButtonClick(1), ">", 1800, 100).gameObject;
         Button("Credits Back", t, () => s.ButtonClick(-1), "<", 120, 100);
     }
-}
-
-// Stand-in for the EventTrigger component the menu uses to call methods on pointer enter and exit.
-public class HoverEvents : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
-{
-    public UnityEvent onEnter = new UnityEvent(), onExit = new UnityEvent();
-    public void OnPointerEnter(PointerEventData eventData) => onEnter.Invoke();
-    public void OnPointerExit(PointerEventData eventData) => onExit.Invoke();
 }

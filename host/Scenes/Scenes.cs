@@ -20,6 +20,14 @@ public static partial class Scenes
         SceneManager.Register("Results", Results);
         SceneManager.Register("School", School);
         VersionServer.Register();
+        // the project's settings, as Unity's input and physics settings hold them: the input axes, and the No Clip
+        // layer (5) passing the walls (Default)
+        Engine.SetAxis("Forward", new[] { KeyCode.W, KeyCode.UpArrow }, new[] { KeyCode.S, KeyCode.DownArrow });
+        Engine.SetAxis("Vertical", new[] { KeyCode.W, KeyCode.UpArrow }, new[] { KeyCode.S, KeyCode.DownArrow });
+        Engine.SetAxis("Strafe", new[] { KeyCode.D, KeyCode.RightArrow }, new[] { KeyCode.A, KeyCode.LeftArrow });
+        Engine.SetAxis("Horizontal", new[] { KeyCode.D, KeyCode.RightArrow }, new[] { KeyCode.A, KeyCode.LeftArrow });
+        Engine.SetAxis("Pause", new[] { KeyCode.Escape }, new KeyCode[0]);
+        Physics.IgnoreLayerCollision(5, 0);
     }
 
     /// <summary>A plain object under a parent (or at the root), active, at a local position.</summary>

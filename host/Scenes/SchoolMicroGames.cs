@@ -20,7 +20,7 @@ public static partial class Scenes
     static partial void AddMicroGames(SchoolParts s)
     {
         var area = GameObject.Find("MicroGameArea").transform.position;
-        Wired("Camera Brain", null, go => Add<MicroGameCameraBrain>(go));
+        Add<CinemachineBrain>(s.camera.gameObject);
 
         // Each game: a prefab at the area with the base's two AudioSources (sfx, then music), its theme, instruction,
         // icon and length in beats (the code's default 8); UI parts under a "Canvas" child kept at screen origin.
@@ -267,37 +267,6 @@ public static partial class Scenes
         screen.horse = horse;
         s.learningScreen = screen;
         s.gc.learningScreen = screen;
-    }
-}
-
-/// <summary>Scene side of the camera (Cinemachine's brain on the main camera; the package is not here): the live
-/// virtual camera, the highest Priority above the player's own view (10), places the main camera; when none is live
-/// the camera goes back where the player's view holds it.</summary>
-public class MicroGameCameraBrain : MonoBehaviour
-{
-    Transform held;
-    Vector3 localPosition;
-    Quaternion localRotation;
-
-    void LateUpdate()
-    {
-        var cam = Camera.main;
-        if (cam == null) return;
-        CinemachineVirtualCamera live = null;
-        foreach (var v in FindObjectsOfType<CinemachineVirtualCamera>())
-            if (v.isActiveAndEnabled && v.Priority > 10 && (live == null || v.Priority >= live.Priority)) live = v;
-        if (live != null)
-        {
-            if (held == null) { held = cam.transform; localPosition = held.localPosition; localRotation = held.localRotation; }
-            held.position = live.transform.position;
-            held.rotation = live.transform.rotation;
-        }
-        else if (held != null)
-        {
-            held.localPosition = localPosition;
-            held.localRotation = localRotation;
-            held = null;
-        }
     }
 }
 

@@ -117,6 +117,8 @@ namespace NorroVik.Options
 			}
 		}
 
+		public static bool IsUnsaved(string table) => unsaved.ContainsKey(table);
+
 		public static void Flush(string table = "")
 		{
 			// An empty table name writes every pending table; the pending list is never cleared,

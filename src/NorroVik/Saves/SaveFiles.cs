@@ -89,11 +89,11 @@ namespace NorroVik.Saves
 
 		public static void Save()
 		{
-			// Writes every field of file into the slot table, then flushes it to disk; with no
-			// fields the slot stays as SetupFile wrote it.
+			// Writes every field of file into the slot table, then flushes it to disk with what was
+			// set on it; with nothing set the slot stays as SetupFile wrote it.
 			var values = file.ToDictionary(true);
 			foreach (var kv in values) ValtetoPrefs.SetValue(saveTable, kv.Key, kv.Value, true, passkey);
-			if (values.Count > 0) ValtetoPrefs.Flush(saveTable);
+			if (ValtetoPrefs.IsUnsaved(saveTable)) ValtetoPrefs.Flush(saveTable);
 		}
 	}
 }

@@ -31,6 +31,8 @@ namespace UnityEngine
         static float scroll; static string typed = "";
         public static void Scroll(float amount) => scroll += amount;
         public static void InputString(string s) => typed += s;
+        // an input axis of the project's settings: the keys that push it up and down
+        public static void SetAxis(string name, KeyCode[] positive, KeyCode[] negative) => Input.axes[name] = (positive, negative);
 
         // a prefab: an object kept out of the scene (never active, never found); its clones live
         public static GameObject Prefab(GameObject go) { go.prefab = true; return go; }

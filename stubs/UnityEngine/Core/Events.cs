@@ -45,12 +45,26 @@ namespace UnityEngine.EventSystems
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
-    public class PointerEventData
+    public class BaseEventData { }
+    public class PointerEventData : BaseEventData
     {
         public enum InputButton { Left, Right, Middle }
         public PointerEventData(EventSystem eventSystem) { }
         public Vector2 position { get; set; }
         public InputButton button { get; set; }
+    }
+
+    public enum EventTriggerType { PointerEnter, PointerExit }
+
+    // each entry's callback runs on its pointer event
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    {
+        public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+        public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
+        public List<Entry> triggers = new List<Entry>();
+        public void OnPointerEnter(PointerEventData eventData) => Execute(EventTriggerType.PointerEnter, eventData);
+        public void OnPointerExit(PointerEventData eventData) => Execute(EventTriggerType.PointerExit, eventData);
+        void Execute(EventTriggerType id, BaseEventData eventData) { foreach (var e in triggers) if (e.eventID == id) e.callback.Invoke(eventData); }
     }
 
     public struct RaycastResult

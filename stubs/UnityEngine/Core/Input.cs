@@ -36,15 +36,8 @@ namespace UnityEngine
         public static bool anyKeyDown => down.Count > 0;
         public static string inputString { get; private set; } = "";
 
-        // the project's input axes: (positive keys, negative keys)
-        static readonly Dictionary<string, (KeyCode[] pos, KeyCode[] neg)> axes = new Dictionary<string, (KeyCode[], KeyCode[])>
-        {
-            ["Forward"] = (new[] { KeyCode.W, KeyCode.UpArrow }, new[] { KeyCode.S, KeyCode.DownArrow }),
-            ["Vertical"] = (new[] { KeyCode.W, KeyCode.UpArrow }, new[] { KeyCode.S, KeyCode.DownArrow }),
-            ["Strafe"] = (new[] { KeyCode.D, KeyCode.RightArrow }, new[] { KeyCode.A, KeyCode.LeftArrow }),
-            ["Horizontal"] = (new[] { KeyCode.D, KeyCode.RightArrow }, new[] { KeyCode.A, KeyCode.LeftArrow }),
-            ["Pause"] = (new[] { KeyCode.Escape }, new KeyCode[0]),
-        };
+        // the project's input axes as its settings give them (Engine.SetAxis): (positive keys, negative keys)
+        internal static readonly Dictionary<string, (KeyCode[] pos, KeyCode[] neg)> axes = new Dictionary<string, (KeyCode[], KeyCode[])>();
         static (KeyCode[] pos, KeyCode[] neg) Axis(string name) =>
             axes.TryGetValue(name, out var a) ? a : throw new ArgumentException($"Input Axis {name} is not setup.");
         public static float GetAxisRaw(string axisName)

@@ -130,6 +130,15 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
         internal static readonly HashSet<(Component a, Component b)> contacts = new HashSet<(Component, Component)>();
+        // the layer pairs the project's settings keep from colliding
+        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            var pair = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
+            if (ignore) ignoredLayers.Add(pair); else ignoredLayers.Remove(pair);
+        }
+        static bool Ignored(Component a, Component b) =>
+            ignoredLayers.Contains((Math.Min(a.gameObject.layer, b.gameObject.layer), Math.Max(a.gameObject.layer, b.gameObject.layer)));
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray.origin, ray.direction, out hitInfo);
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
@@ -206,10 +215,11 @@ namespace UnityEngine
                         if (c is T t && (t is Collider c3 ? c3.Live : !(t is Collider2D c2) || c2.Live)) yield return t;
         }
 
-        // moves a collider by motion axis by axis; an axis step that would newly overlap a solid collider is dropped
+        // moves a collider by motion axis by axis; an axis step that would newly overlap a solid collider (of a layer that
+        // collides with its own) is dropped
         internal static void Slide(Collider self, Vector3 motion)
         {
-            var solids = All<Collider>().Where(c => !c.isTrigger && c.gameObject != self.gameObject).Select(c => (c, b: c.Bounds())).ToList();
+            var solids = All<Collider>().Where(c => !c.isTrigger && c.gameObject != self.gameObject && !Ignored(self, c)).Select(c => (c, b: c.Bounds())).ToList();
             var t = self.transform;
             List<Collider> Touching() { var b = self.Bounds(); return solids.Where(s => !Apart(b, s.b) && Overlap(self, s.c)).Select(s => s.c).ToList(); }
             foreach (var step in new[] { new Vector3(motion.x, 0, 0), new Vector3(0, motion.y, 0), new Vector3(0, 0, motion.z) })
@@ -237,14 +247,14 @@ namespace UnityEngine
             return dx * 2 <= Math.Abs(ax.x * sx.x) + Math.Abs(ay.x * sy.x) && dy * 2 <= Math.Abs(ax.y * sx.y) + Math.Abs(ay.y * sy.y);
         }
 
-        // trigger messages for pairs where either collider is a trigger and they overlap
+        // trigger messages for pairs where either collider is a trigger and they overlap (3D: of layers that collide)
         internal static void Triggers()
         {
             var now = new HashSet<(Component, Component)>();
             var all3 = All<Collider>().Select(c => (c, b: c.Bounds())).ToList(); var all2 = All<Collider2D>().ToList();
             foreach (var (tr, tb) in all3.Where(x => x.c.isTrigger))
                 foreach (var (o, ob) in all3)
-                    if (o.gameObject != tr.gameObject && (!o.isTrigger || o.GetInstanceID() < tr.GetInstanceID()) && !Apart(tb, ob) && Overlap(tr, o)) now.Add((tr, o));
+                    if (o.gameObject != tr.gameObject && (!o.isTrigger || o.GetInstanceID() < tr.GetInstanceID()) && !Ignored(tr, o) && !Apart(tb, ob) && Overlap(tr, o)) now.Add((tr, o));
             foreach (var tr in all2.Where(c => c.isTrigger))
                 foreach (var o in all2)
                     if (o.gameObject != tr.gameObject && (!o.isTrigger || o.GetInstanceID() < tr.GetInstanceID()) && Overlap2D(tr, o)) now.Add((tr, o));
