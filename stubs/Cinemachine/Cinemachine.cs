@@ -14,7 +14,7 @@ namespace Cinemachine
     // camera; when none is live the camera goes back where its own view holds it
     public class CinemachineBrain : MonoBehaviour
     {
-        Transform held;
+        bool holding;
         Vector3 localPosition;
         Quaternion localRotation;
 
@@ -25,15 +25,15 @@ namespace Cinemachine
                 if (v.isActiveAndEnabled && v.Priority > 10 && (live == null || v.Priority >= live.Priority)) live = v;
             if (live != null)
             {
-                if (held == null) { held = transform; localPosition = held.localPosition; localRotation = held.localRotation; }
-                held.position = live.transform.position;
-                held.rotation = live.transform.rotation;
+                if (!holding) { holding = true; localPosition = transform.localPosition; localRotation = transform.localRotation; }
+                transform.position = live.transform.position;
+                transform.rotation = live.transform.rotation;
             }
-            else if (held != null)
+            else if (holding)
             {
-                held.localPosition = localPosition;
-                held.localRotation = localRotation;
-                held = null;
+                transform.localPosition = localPosition;
+                transform.localRotation = localRotation;
+                holding = false;
             }
         }
     }

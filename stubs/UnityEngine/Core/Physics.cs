@@ -132,13 +132,12 @@ namespace UnityEngine
         internal static readonly HashSet<(Component a, Component b)> contacts = new HashSet<(Component, Component)>();
         // the layer pairs the project's settings keep from colliding
         static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+        static (int, int) LayerPair(int a, int b) => (Math.Min(a, b), Math.Max(a, b));
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
-            var pair = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-            if (ignore) ignoredLayers.Add(pair); else ignoredLayers.Remove(pair);
+            if (ignore) ignoredLayers.Add(LayerPair(layer1, layer2)); else ignoredLayers.Remove(LayerPair(layer1, layer2));
         }
-        static bool Ignored(Component a, Component b) =>
-            ignoredLayers.Contains((Math.Min(a.gameObject.layer, b.gameObject.layer), Math.Max(a.gameObject.layer, b.gameObject.layer)));
+        static bool Ignored(Component a, Component b) => ignoredLayers.Contains(LayerPair(a.gameObject.layer, b.gameObject.layer));
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray.origin, ray.direction, out hitInfo);
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
