@@ -42,7 +42,7 @@ public class BalloonGame : MicroGameBase
             if (impossible)
                 balloon.spriteRend.sprite = balloonSprites[5];
             else
-                balloon.spriteRend.sprite = balloonSprites[UnityEngine.Random.Range(0, 4)];
+                balloon.spriteRend.sprite = balloonSprites[UnityEngine.Random.Range(0, 5)];
         }
     }
 

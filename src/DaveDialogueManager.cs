@@ -85,9 +85,9 @@ public class DaveDialogueManager : MonoBehaviour
 
             if (Input.GetKeyDown(KeyCode.X))
             {
-                // Skipping is allowed until the box reaches its last-but-one visible count, which
-                // is where the typewriter finishes.
-                if (textBox.maxVisibleCharacters != textBox.textInfo.characterCount - 1)
+                // Skipping is allowed until the box shows every character, which is where the
+                // typewriter finishes.
+                if (textBox.maxVisibleCharacters != textBox.textInfo.characterCount)
                 {
                     Skip();
                 }

@@ -186,9 +186,9 @@ public class DeltaruneBattleController : MonoBehaviour
                 pHUD.sprite = playerHUDSprites[1];
                 pHUD.transform.DOLocalMoveY(-70.75f, 0.2f);
                 
-                // Z only fires the shot while the slash bar is visible; playerShot stops
-                // FixedUpdate from moving the bar while the coroutine scores the hit.
-                if (Input.GetKeyDown(KeyCode.Z) && slashMenu.activeSelf)
+                // Z only fires the shot while the slash bar is visible and once per attack; playerShot
+                // stops FixedUpdate from moving the bar while the coroutine scores the hit.
+                if (Input.GetKeyDown(KeyCode.Z) && slashMenu.activeSelf && !playerShot)
                 {
                     pAnimator.speed = 1;
                     playerShot = true;
@@ -420,6 +420,7 @@ public class DeltaruneBattleController : MonoBehaviour
                     
                     canBack = false;
                     aboutToBeastTurn = true;
+                    stage++;
                     Debug.Log("TESTICLE");
                     SetDialogue(Dialogue.GetDialogue("BeastBubble", "Testicle"),true, speechBubble);
                     EnableTypewritter(speechBubble);
@@ -778,8 +779,8 @@ public class DeltaruneBattleController : MonoBehaviour
     }
 
     /// <summary>
-    /// Restores every menu field for a fresh player turn; the heart and page offset must be cleared
-    /// or the next item menu would read from a wrong index.
+    /// Restores every menu field for a fresh player turn; the heart, item page and page offset must be
+    /// cleared or the next item menu would read from a wrong index.
     /// </summary>
     public void EnemyTurnOver()
     {
@@ -792,6 +793,7 @@ public class DeltaruneBattleController : MonoBehaviour
         subMenu = 0;
         currentMenu = Menu.NONE;
         currentOption = 0;
+        MenuHeartPageTravel(0);
         menuHeart.selectVector = Vector2.zero;
         menuHeart.currentIndex = 0;
         inventoryIndexOffset = 0;
@@ -843,7 +845,7 @@ public class DeltaruneBattleController : MonoBehaviour
         deltaAudioDevice.PlayOneShot(shootSound);
         yield return new WaitForSeconds(0.75f);
         // dif is forced to zero or below, so damage peaks at 95 when the bar is at -234 and drops
-        // by half the distance, e.g. 40 units off gives 75.
+        // by half the distance, e.g. 40 units off gives 75, down to 0 at 190 units off.
         float attack = 80f, dif = (-234 - attackBar.transform.localPosition.x);
         if (dif > 0)
         {
@@ -852,12 +854,13 @@ public class DeltaruneBattleController : MonoBehaviour
         Debug.Log(Mathf.RoundToInt(attack + ((dif / 2) + 15)));
         // A hit also gives 10 TP, capped later by UpdateValues.
         tp += 10;
-        eHealth -= Mathf.RoundToInt(attack + ((dif / 2) + 15));
+        eHealth -= Mathf.Max(0, Mathf.RoundToInt(attack + ((dif / 2) + 15)));
         deltaAudioDevice.PlayOneShot(beastDamageSound);
         yield return new WaitForSeconds(1.5f);
         pAnimator.SetBool("actionActive", false);
         slashMenu.SetActive(false);
         aboutToBeastTurn = true;
+        stage++;
         playerShot = false;
         SetDialogue(Dialogue.GetDialogue("BeastBubble", "Testicle"),true, speechBubble);
         EnableTypewritter(speechBubble);

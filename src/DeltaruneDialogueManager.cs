@@ -222,8 +222,13 @@ public class DeltaruneDialogueManager : MonoBehaviour
             // typed one by one.
             if (letter == '*' || (letter == ' ' && nextLetter == ' '))
             {
-                // Only the main box jumps here, so the shadow copy can lag by two per match.
+                // The shadow copy jumps with the main box so the two stay in step.
                 textBox.maxVisibleCharacters += 2;
+
+                if (backgroundTextBox != null)
+                {
+                    backgroundTextBox.maxVisibleCharacters += 2;
+                }
             }
 
             bool isRich = false;

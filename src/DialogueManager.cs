@@ -104,6 +104,8 @@ public class DialogueManager : MonoBehaviour
 
     public void SetText(string[] text)
     {
+        // Kept first, so the OnEnable that activation fires types these lines.
+        inputText = text;
         isPlaying = true;
         gameObject.SetActive(true);
 
@@ -189,6 +191,11 @@ public class DialogueManager : MonoBehaviour
             if (letter == '*' || (letter == ' ' && nextLetter == ' '))
             {
                 textBox.maxVisibleCharacters += 2;
+
+                if (backgroundTextBox != null)
+                {
+                    backgroundTextBox.maxVisibleCharacters += 2;
+                }
             }
 
             bool isRich = false;

@@ -42,6 +42,7 @@ public class DinoMicrogame : MicroGameBase
 
     public void DIE()
     {
+        dead = true;
         GroundANimator.speed = 0;
         dinoAnimator.SetTrigger("Die");
         FailGame();

@@ -66,11 +66,12 @@ public class Door : Interactable
                 bal.Hear(transform.position, 1f);
             }
         }
+        // The open is made before the count drops, so the last of the silent opens is silent too.
+        OpenDoor();
         if (silentOpens > 0)
         {
             silentOpens--;
         }
-        OpenDoor();
     }
 
     public override void OnTouch(Collider other)

@@ -56,7 +56,7 @@ public class HarryProjectileScript : MonoBehaviour
             {
                 Throw();
             }
-            if (Input.GetMouseButtonDown(1) == true)
+            if (Input.GetMouseButtonDown(1) == true && !ps.gc.gamePaused)
             {
                 Use();
             }

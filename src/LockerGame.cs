@@ -30,6 +30,7 @@ public class LockerGame : MicroGameBase
     public override void OnGameStart()
     {
         display.text = "";
+        randomCode = "";
         if(impossible == false)
             GenerateCode(UnityEngine.Random.Range(2,3));
         else

@@ -13,6 +13,7 @@ public class MathMicroGame : MicroGameBase
     public override void OnGameStart()
     {
         playerAnswer.text = String.Empty;
+        hasAnswered = false;
         playerAnswer.ActivateInputField();
         if (impossible)
         {

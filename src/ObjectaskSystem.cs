@@ -48,8 +48,8 @@ public class ObjectaskSystem : MonoBehaviour
     public Vector3 harryOriginPos;
     public Vector3 harryTargetPos;
 
-    [Header("Audio")]
     public AudioSource sfx => audioDevice[0];
+    [Header("Audio")]
     public AudioClip openTask;
     public AudioClip unknownTask;
     public AudioClip moveCursor;

@@ -29,9 +29,9 @@ public class PickUpIdentifier : MonoBehaviour
             Ray ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0));
             if (Physics.Raycast(ray, out hit))
             {
-                // The hit collider is never compared to this pickup. Any hit while the player is
-                // within 10 units removes every pickup in range that has this script.
-                if (Vector3.Distance(player.position, transform.position) <= 10f)
+                // Only the pickup the ray hits is removed, and only while the player is within 10
+                // units of it.
+                if (hit.transform == transform && Vector3.Distance(player.position, transform.position) <= 10f)
                 {
                     Destroy(gameObject);
                 }

@@ -11,6 +11,7 @@ public class SuperFuckingHint : MonoBehaviour
     public bool lmao;
     public float timer = 6f;
     public float basicTextTime = 0.2f;
+    string typing;
 
     // Start is called before the first frame update
     void Start()
@@ -24,7 +25,7 @@ public class SuperFuckingHint : MonoBehaviour
     public IEnumerator FuckassCutscene()
     {
         lmao = true;
-        // Each wait has to cover the typing time, or the next line restarts the text mid-word.
+        // Each wait should cover the typing time; a line still typing stops when the next one starts.
         StartCoroutine(Type("can you hear me...?"));
         yield return new WaitForSecondsUnscaled(6f);
         StartCoroutine(Type("..."));
@@ -46,8 +47,9 @@ public class SuperFuckingHint : MonoBehaviour
 
     public IEnumerator Type(string ballsack)
     {
+        typing = ballsack;
         text.text = "";
-        for (int i = 0; i < ballsack.Length; i++)
+        for (int i = 0; i < ballsack.Length && typing == ballsack; i++)
         {
             text.text += ballsack[i];
             // Integer division: Random.Range(-50,50)/100 is always 0, so the delay is always

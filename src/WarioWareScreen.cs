@@ -282,7 +282,7 @@ public class WarioWareScreen : MonoBehaviour
                         }
                     }
 
-                    if (beat == 8 && !endlessSpeedingUp && !gameOver)
+                    if (((beat == 8 && !endlessSpeedingUp) || beat == 16) && !gameOver)
                     {
                         
                         ZoomIn();

@@ -174,11 +174,12 @@ public class BattleTests : SceneTest
         Battle(6);
         Assert.Equal(30, b.playerHealth);
         Keys("z", "z");
-        c.Play("wait 0.25", "press z", "wait 1");
+        c.Play("wait 0.25", "press z", "press z", "wait 1"); // the second Z while the shot scores does nothing
         float x = b.attackBar.transform.localPosition.x;
         Assert.Equal(500 - Mathf.RoundToInt(95 - Mathf.Abs(x + 234) / 2), b.eHealth);
         Assert.Equal(10, b.tp);
         c.Play("wait 1.5");
+        Assert.Equal(0, b.stage); // the fight ended the first turn: the enemy's first attack is next
         Assert.Equal("Your life is a bad intro.", Text("Beast Bubble Text"));
         c.Play("wait 1", "press z", "wait 5.5");
 
@@ -196,6 +197,21 @@ public class BattleTests : SceneTest
         c.Play("wait 1", "press z", "wait 1", "press z", "wait 1", "press z", "wait 1.5");
 
         Assert.Equal("Your life is a bad intro.", Text("Beast Bubble Text"));
+        c.Play("press z", "wait 5.5");
+
+        // a shot long after the bar passed the target does no damage (it used to heal him)
+        float eh = b.eHealth;
+        Keys("z", "z");
+        c.Play("wait 1.5", "press z", "wait 3.5", "press z", "wait 5.5");
+        Assert.Equal(eh, b.eHealth);
+
+        // after an item from the second page, the next turn's item menu opens on the first page
+        Keys("rightarrow", "rightarrow", "z", "downarrow", "downarrow", "downarrow", "z");
+        Assert.Equal("* You ate the Shuriken..?\n* ...\n* ATK Rose!", Text("Battle Text Text"));
+        c.Play("wait 2.5", "press z", "wait 1", "press z", "wait 1", "press z", "wait 1.5", "press z", "wait 5.5");
+        Keys("rightarrow", "rightarrow", "z");
+        Assert.True(Commands.Named("Item Page 1").activeSelf);
+        Assert.Equal(5, b.menuHeart.indexLimit);
     }
 
     [Fact]

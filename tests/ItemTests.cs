@@ -363,6 +363,11 @@ public class ItemTests : SceneTest
         Assert.Equal("* Perhaps try ACTing instead?", box.backgroundTextBox.text);
         c.Play("press z");
         Assert.False(box.gameObject.activeSelf);
+        // new lines for a box hidden with Disable are typed and paged as well
+        box.Disable();
+        box.SetText(Dialogue.GetDialogue("Test", "interactable"));
+        c.Play("press x", "press z", "press x");
+        Assert.Equal("* Perhaps try ACTing instead?", box.backgroundTextBox.text);
     }
 
     [Fact]

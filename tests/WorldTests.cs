@@ -255,7 +255,9 @@ public class WorldTests : SceneTest
         Assert.Equal("can you hear me...?", gc.hint.text.text);
         c.Play("wait 23.4");
         Assert.Equal("for us to face eachother, there is a challenge ahead of you.", gc.hint.text.text);
-        c.Play("wait 40");
+        c.Play("wait 39");
+        Assert.Equal("farewell.", gc.hint.text.text); // the long line before it no longer types over it
+        c.Play("wait 1");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Equal(1f, Time.timeScale);
     }
