@@ -224,9 +224,9 @@ namespace NorroVik.Extensions.Colors {
         {
             float h, s, v;
             UnityEngine.Color.RGBToHSV(color, out h, out s, out v);
-            // Degrees are turned into a fraction of a full turn. A negative shift can leave h
-            // below 0, because C# % keeps the sign of the dividend.
-            h = (h + degrees / 360) % 1;
+            // Degrees are turned into a fraction of a full turn. C# % keeps the sign of the
+            // dividend, so a negative result is wrapped back into 0..1 by adding a turn.
+            h = ((h + degrees / 360) % 1 + 1) % 1;
             return UnityEngine.Color.HSVToRGB(h, s, v);
         }
     }
