@@ -33,7 +33,7 @@ public class NorroVikTests : TestEnv
         Assert.True(Mathf.Abs(want.r - got.r) < eps && Mathf.Abs(want.g - got.g) < eps && Mathf.Abs(want.b - got.b) < eps && Mathf.Abs(want.a - got.a) < eps, $"want {want}, got {got}");
 
     class Foo { public int a = 1; public string b = "x"; public int P { get; set; } = 7; private int hidden = 3; }
-    class Bar { public long n; public double d; public string s; public int i; public bool f; }
+    class Bar { public long n; public double d; public string s; public int i; public bool f; public int? o; public float? Q { get; set; } = 2; }
     class Base { protected int calls; public void Hit(int by) => calls += by; public int Calls => calls; }
     class Target : Base { public int val; public string Name { get; set; } }
 
@@ -67,8 +67,9 @@ public class NorroVikTests : TestEnv
         Assert.Equal(new[] { "P", "a", "b" }, dict.Keys.OrderBy(k => k, StringComparer.Ordinal));
         Assert.Equal(7, dict["P"]);
         Assert.Contains("hidden", new Foo().ToDictionary().Keys);
-        var bar = new Dictionary<string, object> { ["n"] = 5L, ["d"] = 1.5, ["s"] = "q", ["i"] = 7L, ["f"] = true, ["unknown"] = 1 }.FromDictionary<Bar>(true);
+        var bar = new Dictionary<string, object> { ["n"] = 5L, ["d"] = 1.5, ["s"] = "q", ["i"] = 7L, ["f"] = true, ["unknown"] = 1, ["o"] = 4L, ["Q"] = null }.FromDictionary<Bar>(true);
         Assert.Equal((5L, 1.5, "q", 7, true), (bar.n, bar.d, bar.s, bar.i, bar.f));
+        Assert.True(bar.o == 4 && bar.Q == null);
     }
 
     [Fact]

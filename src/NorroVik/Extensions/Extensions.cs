@@ -232,15 +232,18 @@ namespace NorroVik.Extensions
 				if (field != null)
 				{
 					// ChangeType needs IConvertible values, so nested dictionaries or JSON arrays
-					// throw here for non-matching field types.
-					field.SetValue(obj, Convert.ChangeType(propertyValue, field.FieldType));
+					// throw here for non-matching field types. A nullable field takes null as it is
+					// and a value as its underlying type, which ChangeType can convert to.
+					Type nullable = Nullable.GetUnderlyingType(field.FieldType);
+					field.SetValue(obj, nullable != null && propertyValue == null ? null : Convert.ChangeType(propertyValue, nullable ?? field.FieldType));
 				}
 				else
 				{
 					PropertyInfo property = type.GetProperty(propertyName, flags);
 					if (property != null && property.CanWrite)
 					{
-						property.SetValue(obj, Convert.ChangeType(propertyValue, property.PropertyType));
+						Type nullable = Nullable.GetUnderlyingType(property.PropertyType);
+						property.SetValue(obj, nullable != null && propertyValue == null ? null : Convert.ChangeType(propertyValue, nullable ?? property.PropertyType));
 					}
 				}
 			}
