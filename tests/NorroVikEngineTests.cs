@@ -148,6 +148,7 @@ public class NorroVikEngineTests : TestEnv
         new GameObject("events").AddComponent<EventSystem>();
         GameObject Ui(string name, string tag) { var g = At(name, Vector3.zero, tag); g.AddComponent<RectTransform>().position = new Vector3(100, 100, 0); g.AddComponent<Image>(); return g; }
         var back = Ui("back", "Untagged");
+        Assert.True(RaycastExtensions.UIRayAny(new Vector3(100, 100, 0), "Nothing"));   // one untagged hit
         var button = Ui("button", "Button");
         Vector3 p = new Vector3(100, 100, 0), off = new Vector3(900, 900, 0);
         Assert.Equal(new[] { button, back }, RaycastExtensions.UIRaycast(p).ConvertAll(h => h.gameObject));

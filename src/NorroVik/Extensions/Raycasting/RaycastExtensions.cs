@@ -138,9 +138,8 @@ namespace NorroVik.Extensions.Raycasting
             {
                 if (raycastResult.gameObject.CompareTag(tag)) return true;
             }
-            // With no tagged hit, this is true only for two or more hits, so a single UI element
-            // alone gives false.
-            return ui.Count > 1;
+            // With no tagged hit, any hit at all counts, so a single UI element alone gives true.
+            return ui.Count > 0;
         }
 
         /// <summary>
