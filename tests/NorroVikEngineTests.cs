@@ -94,6 +94,7 @@ public class NorroVikEngineTests : TestEnv
         var copy = rt.ToTexture2D();
         Assert.Equal((2, 2, TextureFormat.RGB24), (copy.width, copy.height, copy.format));
         Near(Color.black, rt.GetMostProminentColor());
+        Assert.Single((System.Collections.IEnumerable)typeof(Engine).GetField("destroyQueue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));   // its own copy
         Assert.Null(RenderTexture.active);
 
         var noise = Extensions.GeneratePerlinNoise(4, 4);

@@ -25,9 +25,14 @@ namespace NorroVik.Extensions.Rendering {
 		}
 
 		/// <summary>
-		/// A new Texture2D is created on every call.
+		/// A new Texture2D is created on every call and destroyed once it has been read.
 		/// </summary>
-		public static Color GetMostProminentColor(this RenderTexture renderTexture) => GetMostProminentColor(ToTexture2D(renderTexture));
+		public static Color GetMostProminentColor(this RenderTexture renderTexture) {
+			Texture2D texture = ToTexture2D(renderTexture);
+			Color color = GetMostProminentColor(texture);
+			Object.Destroy(texture);
+			return color;
+		}
 
 		public static Texture2D ToTexture2D(this RenderTexture renderTexture) {
 			// RGB24 drops alpha, so every pixel read comes back opaque.
