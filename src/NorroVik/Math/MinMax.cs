@@ -81,12 +81,12 @@ namespace NorroVik.Math
 		{
 			// Next excludes its upper bound, so (2,5) yields 2, 3 or 4, and equal bounds always
 			// give min.
-			return new System.Random().Next(intMin, intMax);
+			return Extensions.Random.Random.generator.Next(intMin, intMax);
         }
 
 		public float Between()
         {
-			return Extensions.Random.Random.NextFloat(new System.Random(), this);
+			return Extensions.Random.Random.NextFloat(Extensions.Random.Random.generator, this);
         }
 
 		public bool Roll()

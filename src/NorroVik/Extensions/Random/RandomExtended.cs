@@ -100,6 +100,12 @@ namespace NorroVik.Extensions.Random
     /// </summary>
     public static class Random
     {
+        /// <summary>
+        /// One generator for the library's System.Random draws: a new time-seeded one per call
+        /// gets the same seed within a clock tick, and so the same values.
+        /// </summary>
+        internal static readonly System.Random generator = new System.Random();
+
         public static int Next(this System.Random random, MinMax minMax)
         {
             // System.Random.Next excludes its upper bound, so intMax is never returned.
@@ -304,9 +310,8 @@ namespace NorroVik.Extensions.Random
         /// <returns></returns>
         public static System.Net.IPAddress GenerateRandomIP()
         {
-            // A new System.Random each call; calls made close together may get the same seed and
-            // the same address.
-            System.Random random = new System.Random();
+            // The shared generator, so calls made close together still give different addresses.
+            System.Random random = generator;
 
             byte[] bytes = new byte[4];
             random.NextBytes(bytes);
