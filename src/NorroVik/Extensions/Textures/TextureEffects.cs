@@ -3,10 +3,11 @@ using UnityEngine;
 namespace NorroVik.Extensions.Textures {
 	public static class TextureEffects {
 		/// <summary>
-		/// Needs a readable source texture. The copy has no mipmaps and keeps the source format.
+		/// Needs a readable source texture. The copy has no mipmaps and is uncompressed RGBA32,
+		/// since SetPixels cannot write a compressed format.
 		/// </summary>
 		public static Texture2D Grayscale(Texture2D source) {
-			Texture2D grayscaleTexture = new Texture2D(source.width, source.height, source.format, false);
+			Texture2D grayscaleTexture = new Texture2D(source.width, source.height, TextureFormat.RGBA32, false);
 
 			Color[] pixels = source.GetPixels();
 			for (int i = 0; i < pixels.Length; i++) {
