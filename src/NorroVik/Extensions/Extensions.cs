@@ -205,7 +205,8 @@ namespace NorroVik.Extensions
 			PropertyInfo[] properties = type.GetProperties(flags);
 			foreach (PropertyInfo property in properties)
 			{
-				if (property.CanRead)
+				// An indexer needs index arguments, so it is not a value of the object.
+				if (property.CanRead && property.GetIndexParameters().Length == 0)
 				{
 					dictionary[property.Name] = property.GetValue(obj);
 				}
@@ -366,8 +367,9 @@ namespace NorroVik.Extensions
             // unchanged.
             psi.Arguments = "/C " + command;
 
-            // Create a new process with the above start info
-            var process = new System.Diagnostics.Process();
+            // Create a new process with the above start info; it is disposed on return, which
+            // frees its handle while the command goes on running
+            using var process = new System.Diagnostics.Process();
             process.StartInfo = psi;
 
             // Start the process
@@ -430,8 +432,9 @@ namespace NorroVik.Extensions
         }
 
 		/// <summary>
-		/// Builds the executable path from the data folder name, so "Game_Data" becomes "Game.exe".
+		/// Builds the executable path from the data folder name, so "Game_Data" becomes "Game.exe";
+		/// only the suffix at the end is replaced, not the same text in a parent folder's name.
 		/// </summary>
-		public static string ExecutablePath => Application.dataPath.Replace("_Data", ".exe");
+		public static string ExecutablePath => System.Text.RegularExpressions.Regex.Replace(Application.dataPath, "_Data$", ".exe");
 	}
 }

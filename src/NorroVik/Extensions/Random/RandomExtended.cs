@@ -298,6 +298,7 @@ namespace NorroVik.Extensions.Random
                         tempArray[n] = value;
                     }
 
+                    provider.Dispose();
                     break;
             }
 
