@@ -76,7 +76,8 @@ namespace NorroVik.Options
 				else temp = (JObject)(temp[arr[i]] = new JObject());
 			}
 
-			temp[arr.Last()] = JToken.FromObject(value);
+			// FromObject cannot take null, so a null value is stored as JSON null.
+			temp[arr.Last()] = value != null ? JToken.FromObject(value) : JValue.CreateNull();
 			// Only marks the table as pending; nothing reaches disk until Flush runs.
 			unsaved[table] = new UnsavedJson(json, encrypted, passkey, cipherMode, paddingMode);
 			cachedJson[table] = json;
@@ -229,7 +230,7 @@ namespace NorroVik.Options
 				else
 				{
 					if (!json.ContainsKey(kvp.Key))
-						json[kvp.Key] = JToken.FromObject(kvp.Value);
+						json[kvp.Key] = kvp.Value != null ? JToken.FromObject(kvp.Value) : JValue.CreateNull();
 				}
 			}
 		}
