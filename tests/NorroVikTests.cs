@@ -308,7 +308,8 @@ public class NorroVikTests : TestEnv
         var onDisk = JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(ValtetoPrefs.GetFilePath("t", false)));
         Assert.Equal(new[] { "audio", "missing", "name", "nick" }, onDisk.Keys.OrderBy(k => k));
         Assert.Equal(0.5, Convert.ToDouble(((Dictionary<string, object>)ValtetoPrefs.GetTable("t")["audio"])["volume"]));
-        Assert.Throws<KeyNotFoundException>(() => ValtetoPrefs.Flush("never-set"));
+        ValtetoPrefs.Flush("never-set");   // nothing pending: nothing written
+        Assert.False(ValtetoPrefs.TableExists("never-set"));
 
         ValtetoPrefs.SetValue("e", "k", "v", true, "pw");
         ValtetoPrefs.Flush("e");

@@ -143,7 +143,8 @@ namespace NorroVik.Options
 			}
 			else
 			{
-				UnsavedJson jj = unsaved[table];
+				// A table with no pending changes has nothing to write.
+				if (!unsaved.TryGetValue(table, out UnsavedJson jj)) return;
 				string filePath = GetFilePath(table, jj.encrypted);
 				bool encrypted = jj.encrypted;
 				string json = jj.json.ToString(encrypted ? Formatting.None : Formatting.Indented);
