@@ -300,13 +300,14 @@ public class NorroVikTests : TestEnv
 
         ValtetoPrefs.SetValue("t", "audio.volume", 0.5f);
         ValtetoPrefs.SetValue("t", "name", "Ann");
+        ValtetoPrefs.CreateJsonFile("t", new Dictionary<string, object> { ["level"] = 2 });   // keeps what is not flushed yet
         Assert.Null(ValtetoPrefs.GetValue<string>("t", "nick"));
         Assert.Equal(0.5f, ValtetoPrefs.GetValue("t", "audio.volume", 1f));
         Assert.Equal(3, ValtetoPrefs.GetValue("t", "missing.count", 3));
         Assert.Equal(9, ValtetoPrefs.GetValue("t", "other", 9, setIfDefaultValue: false));
         ValtetoPrefs.Flush("t");
         var onDisk = JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(ValtetoPrefs.GetFilePath("t", false)));
-        Assert.Equal(new[] { "audio", "missing", "name", "nick" }, onDisk.Keys.OrderBy(k => k));
+        Assert.Equal(new[] { "audio", "level", "missing", "name", "nick" }, onDisk.Keys.OrderBy(k => k));
         Assert.Equal(0.5, Convert.ToDouble(((Dictionary<string, object>)ValtetoPrefs.GetTable("t")["audio"])["volume"]));
         ValtetoPrefs.Flush("never-set");   // nothing pending: nothing written
         Assert.False(ValtetoPrefs.TableExists("never-set"));

@@ -187,7 +187,8 @@ namespace NorroVik.Options
 
 		/// <summary>
 		/// Reads straight from disk, bypassing the cache, adds only keys that are absent, writes
-		/// the file at once and replaces the cache entry.
+		/// the file at once and replaces the cache entry. A table with unflushed changes keeps
+		/// them: its pending object gets the absent keys too and stays the cache entry.
 		/// </summary>
 		public static JObject EnsureValues(string table, Dictionary<string, object> values, bool encrypted = false, string passkey = "", CipherMode cipherMode = CBC, PaddingMode paddingMode = PKCS7)
 		{
@@ -211,6 +212,11 @@ namespace NorroVik.Options
 
 			File.WriteAllText(filePath, json);
 
+			if (unsaved.TryGetValue(table, out UnsavedJson pending))
+			{
+				EnsureValuesRecursive(pending.json, values);
+				jsonObj = pending.json;
+			}
 			cachedJson[table] = jsonObj;
 
 			return jsonObj;
