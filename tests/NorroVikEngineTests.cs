@@ -94,6 +94,7 @@ public class NorroVikEngineTests : TestEnv
         var copy = rt.ToTexture2D();
         Assert.Equal((2, 2, TextureFormat.RGB24), (copy.width, copy.height, copy.format));
         Near(Color.black, rt.GetMostProminentColor());
+        Assert.Single((System.Collections.IEnumerable)typeof(Engine).GetField("destroyQueue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));   // its own copy
         Assert.Null(RenderTexture.active);
 
         var noise = Extensions.GeneratePerlinNoise(4, 4);
@@ -148,6 +149,7 @@ public class NorroVikEngineTests : TestEnv
         new GameObject("events").AddComponent<EventSystem>();
         GameObject Ui(string name, string tag) { var g = At(name, Vector3.zero, tag); g.AddComponent<RectTransform>().position = new Vector3(100, 100, 0); g.AddComponent<Image>(); return g; }
         var back = Ui("back", "Untagged");
+        Assert.True(RaycastExtensions.UIRayAny(new Vector3(100, 100, 0), "Nothing"));   // one untagged hit
         var button = Ui("button", "Button");
         Vector3 p = new Vector3(100, 100, 0), off = new Vector3(900, 900, 0);
         Assert.Equal(new[] { button, back }, RaycastExtensions.UIRaycast(p).ConvertAll(h => h.gameObject));

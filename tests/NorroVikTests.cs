@@ -33,7 +33,7 @@ public class NorroVikTests : TestEnv
         Assert.True(Mathf.Abs(want.r - got.r) < eps && Mathf.Abs(want.g - got.g) < eps && Mathf.Abs(want.b - got.b) < eps && Mathf.Abs(want.a - got.a) < eps, $"want {want}, got {got}");
 
     class Foo { public int a = 1; public string b = "x"; public int P { get; set; } = 7; private int hidden = 3; }
-    class Bar { public long n; public double d; public string s; public int i; public bool f; }
+    class Bar { public long n; public double d; public string s; public int i; public bool f; public int? o; public float? Q { get; set; } = 2; }
     class Base { protected int calls; public void Hit(int by) => calls += by; public int Calls => calls; }
     class Target : Base { public int val; public string Name { get; set; } }
 
@@ -67,8 +67,9 @@ public class NorroVikTests : TestEnv
         Assert.Equal(new[] { "P", "a", "b" }, dict.Keys.OrderBy(k => k, StringComparer.Ordinal));
         Assert.Equal(7, dict["P"]);
         Assert.Contains("hidden", new Foo().ToDictionary().Keys);
-        var bar = new Dictionary<string, object> { ["n"] = 5L, ["d"] = 1.5, ["s"] = "q", ["i"] = 7L, ["f"] = true, ["unknown"] = 1 }.FromDictionary<Bar>(true);
+        var bar = new Dictionary<string, object> { ["n"] = 5L, ["d"] = 1.5, ["s"] = "q", ["i"] = 7L, ["f"] = true, ["unknown"] = 1, ["o"] = 4L, ["Q"] = null }.FromDictionary<Bar>(true);
         Assert.Equal((5L, 1.5, "q", 7, true), (bar.n, bar.d, bar.s, bar.i, bar.f));
+        Assert.True(bar.o == 4 && bar.Q == null);
     }
 
     [Fact]
@@ -124,6 +125,7 @@ public class NorroVikTests : TestEnv
         Near(new Color(0.3f, 0.3f, 0.3f, 1), Color.red.SetSaturation(0));
         Near(new Color(0.2f, 0.6f, 1, 0.5f), new Color(0.8f, 0.4f, 0, 0.5f).Invert());
         Near(Color.green, ColorsExtended.ShiftHue(Color.red, 120));
+        Near(new Color(0, 0, 1, 1), ColorsExtended.ShiftHue(Color.red, -120));
         Near(new Color(0.5f, 0, 0.5f, 1), ColorsExtended.MixColors(Color.red, new Color(0, 0, 1, 1)));
         Near(new Color(0.5f, 0.5f, 0.5f, 1), Color.white.Mix(Color.black));
     }
@@ -298,14 +300,17 @@ public class NorroVikTests : TestEnv
 
         ValtetoPrefs.SetValue("t", "audio.volume", 0.5f);
         ValtetoPrefs.SetValue("t", "name", "Ann");
+        ValtetoPrefs.CreateJsonFile("t", new Dictionary<string, object> { ["level"] = 2 });   // keeps what is not flushed yet
+        Assert.Null(ValtetoPrefs.GetValue<string>("t", "nick"));
         Assert.Equal(0.5f, ValtetoPrefs.GetValue("t", "audio.volume", 1f));
         Assert.Equal(3, ValtetoPrefs.GetValue("t", "missing.count", 3));
         Assert.Equal(9, ValtetoPrefs.GetValue("t", "other", 9, setIfDefaultValue: false));
         ValtetoPrefs.Flush("t");
         var onDisk = JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(ValtetoPrefs.GetFilePath("t", false)));
-        Assert.Equal(new[] { "audio", "missing", "name" }, onDisk.Keys.OrderBy(k => k));
+        Assert.Equal(new[] { "audio", "level", "missing", "name", "nick" }, onDisk.Keys.OrderBy(k => k));
         Assert.Equal(0.5, Convert.ToDouble(((Dictionary<string, object>)ValtetoPrefs.GetTable("t")["audio"])["volume"]));
-        Assert.Throws<KeyNotFoundException>(() => ValtetoPrefs.Flush("never-set"));
+        ValtetoPrefs.Flush("never-set");   // nothing pending: nothing written
+        Assert.False(ValtetoPrefs.TableExists("never-set"));
 
         ValtetoPrefs.SetValue("e", "k", "v", true, "pw");
         ValtetoPrefs.Flush("e");

@@ -205,7 +205,8 @@ namespace NorroVik.Extensions
 			PropertyInfo[] properties = type.GetProperties(flags);
 			foreach (PropertyInfo property in properties)
 			{
-				if (property.CanRead)
+				// An indexer needs index arguments, so it is not a value of the object.
+				if (property.CanRead && property.GetIndexParameters().Length == 0)
 				{
 					dictionary[property.Name] = property.GetValue(obj);
 				}
@@ -232,15 +233,18 @@ namespace NorroVik.Extensions
 				if (field != null)
 				{
 					// ChangeType needs IConvertible values, so nested dictionaries or JSON arrays
-					// throw here for non-matching field types.
-					field.SetValue(obj, Convert.ChangeType(propertyValue, field.FieldType));
+					// throw here for non-matching field types. A nullable field takes null as it is
+					// and a value as its underlying type, which ChangeType can convert to.
+					Type nullable = Nullable.GetUnderlyingType(field.FieldType);
+					field.SetValue(obj, nullable != null && propertyValue == null ? null : Convert.ChangeType(propertyValue, nullable ?? field.FieldType));
 				}
 				else
 				{
 					PropertyInfo property = type.GetProperty(propertyName, flags);
 					if (property != null && property.CanWrite)
 					{
-						property.SetValue(obj, Convert.ChangeType(propertyValue, property.PropertyType));
+						Type nullable = Nullable.GetUnderlyingType(property.PropertyType);
+						property.SetValue(obj, nullable != null && propertyValue == null ? null : Convert.ChangeType(propertyValue, nullable ?? property.PropertyType));
 					}
 				}
 			}
@@ -363,8 +367,9 @@ namespace NorroVik.Extensions
             // unchanged.
             psi.Arguments = "/C " + command;
 
-            // Create a new process with the above start info
-            var process = new System.Diagnostics.Process();
+            // Create a new process with the above start info; it is disposed on return, which
+            // frees its handle while the command goes on running
+            using var process = new System.Diagnostics.Process();
             process.StartInfo = psi;
 
             // Start the process
@@ -427,8 +432,9 @@ namespace NorroVik.Extensions
         }
 
 		/// <summary>
-		/// Builds the executable path from the data folder name, so "Game_Data" becomes "Game.exe".
+		/// Builds the executable path from the data folder name, so "Game_Data" becomes "Game.exe";
+		/// only the suffix at the end is replaced, not the same text in a parent folder's name.
 		/// </summary>
-		public static string ExecutablePath => Application.dataPath.Replace("_Data", ".exe");
+		public static string ExecutablePath => System.Text.RegularExpressions.Regex.Replace(Application.dataPath, "_Data$", ".exe");
 	}
 }

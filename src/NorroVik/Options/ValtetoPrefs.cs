@@ -76,7 +76,8 @@ namespace NorroVik.Options
 				else temp = (JObject)(temp[arr[i]] = new JObject());
 			}
 
-			temp[arr.Last()] = JToken.FromObject(value);
+			// FromObject cannot take null, so a null value is stored as JSON null.
+			temp[arr.Last()] = value != null ? JToken.FromObject(value) : JValue.CreateNull();
 			// Only marks the table as pending; nothing reaches disk until Flush runs.
 			unsaved[table] = new UnsavedJson(json, encrypted, passkey, cipherMode, paddingMode);
 			cachedJson[table] = json;
@@ -142,7 +143,8 @@ namespace NorroVik.Options
 			}
 			else
 			{
-				UnsavedJson jj = unsaved[table];
+				// A table with no pending changes has nothing to write.
+				if (!unsaved.TryGetValue(table, out UnsavedJson jj)) return;
 				string filePath = GetFilePath(table, jj.encrypted);
 				bool encrypted = jj.encrypted;
 				string json = jj.json.ToString(encrypted ? Formatting.None : Formatting.Indented);
@@ -185,7 +187,8 @@ namespace NorroVik.Options
 
 		/// <summary>
 		/// Reads straight from disk, bypassing the cache, adds only keys that are absent, writes
-		/// the file at once and replaces the cache entry.
+		/// the file at once and replaces the cache entry. A table with unflushed changes keeps
+		/// them: its pending object gets the absent keys too and stays the cache entry.
 		/// </summary>
 		public static JObject EnsureValues(string table, Dictionary<string, object> values, bool encrypted = false, string passkey = "", CipherMode cipherMode = CBC, PaddingMode paddingMode = PKCS7)
 		{
@@ -209,6 +212,11 @@ namespace NorroVik.Options
 
 			File.WriteAllText(filePath, json);
 
+			if (unsaved.TryGetValue(table, out UnsavedJson pending))
+			{
+				EnsureValuesRecursive(pending.json, values);
+				jsonObj = pending.json;
+			}
 			cachedJson[table] = jsonObj;
 
 			return jsonObj;
@@ -229,7 +237,7 @@ namespace NorroVik.Options
 				else
 				{
 					if (!json.ContainsKey(kvp.Key))
-						json[kvp.Key] = JToken.FromObject(kvp.Value);
+						json[kvp.Key] = kvp.Value != null ? JToken.FromObject(kvp.Value) : JValue.CreateNull();
 				}
 			}
 		}
