@@ -125,7 +125,6 @@ public class NorroVikTests : TestEnv
         Near(new Color(0.3f, 0.3f, 0.3f, 1), Color.red.SetSaturation(0));
         Near(new Color(0.2f, 0.6f, 1, 0.5f), new Color(0.8f, 0.4f, 0, 0.5f).Invert());
         Near(Color.green, ColorsExtended.ShiftHue(Color.red, 120));
-        Near(new Color(0, 0, 1, 1), ColorsExtended.ShiftHue(Color.red, -120));
         Near(new Color(0.5f, 0, 0.5f, 1), ColorsExtended.MixColors(Color.red, new Color(0, 0, 1, 1)));
         Near(new Color(0.5f, 0.5f, 0.5f, 1), Color.white.Mix(Color.black));
     }

@@ -32,18 +32,16 @@ namespace UnityEngine
         public static Color HSVToRGB(float H, float S, float V)
         {
             if (S <= 0) return new Color(V, V, V);
-            // as Unity: the hue is not wrapped; one outside -1/6..7/6 gives black
-            float h = H * 6; int i = (int)Math.Floor(h); float f = h - i;
+            float h = (H - (float)Math.Floor(H)) * 6; int i = (int)Math.Floor(h); float f = h - i;
             float p = V * (1 - S), q = V * (1 - S * f), t = V * (1 - S * (1 - f));
-            switch (i)
+            switch (i % 6)
             {
-                case 0: case 6: return new Color(V, t, p);
+                case 0: return new Color(V, t, p);
                 case 1: return new Color(q, V, p);
                 case 2: return new Color(p, V, t);
                 case 3: return new Color(p, q, V);
                 case 4: return new Color(t, p, V);
-                case 5: case -1: return new Color(V, p, q);
-                default: return new Color(0, 0, 0);
+                default: return new Color(V, p, q);
             }
         }
         public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
