@@ -222,6 +222,14 @@ namespace NorroVik.Extensions
 			BindingFlags flags = BindingFlags.Public | BindingFlags.Instance;
 			if (!excludePrivate) flags |= BindingFlags.NonPublic;
 
+			// A nullable member takes null as it is and a value as its underlying type, which
+			// ChangeType can convert to.
+			object ConvertTo(object value, Type memberType)
+			{
+				Type nullable = Nullable.GetUnderlyingType(memberType);
+				return nullable != null && value == null ? null : Convert.ChangeType(value, nullable ?? memberType);
+			}
+
 			// Iterate over each key-value pair in the dictionary
 			foreach (var kvp in dict)
 			{
@@ -233,18 +241,15 @@ namespace NorroVik.Extensions
 				if (field != null)
 				{
 					// ChangeType needs IConvertible values, so nested dictionaries or JSON arrays
-					// throw here for non-matching field types. A nullable field takes null as it is
-					// and a value as its underlying type, which ChangeType can convert to.
-					Type nullable = Nullable.GetUnderlyingType(field.FieldType);
-					field.SetValue(obj, nullable != null && propertyValue == null ? null : Convert.ChangeType(propertyValue, nullable ?? field.FieldType));
+					// throw here for non-matching field types.
+					field.SetValue(obj, ConvertTo(propertyValue, field.FieldType));
 				}
 				else
 				{
 					PropertyInfo property = type.GetProperty(propertyName, flags);
 					if (property != null && property.CanWrite)
 					{
-						Type nullable = Nullable.GetUnderlyingType(property.PropertyType);
-						property.SetValue(obj, nullable != null && propertyValue == null ? null : Convert.ChangeType(propertyValue, nullable ?? property.PropertyType));
+						property.SetValue(obj, ConvertTo(propertyValue, property.PropertyType));
 					}
 				}
 			}
